@@ -1,0 +1,9 @@
+namespace FtdiCommunitcationsLib.Enums
+{
+	public enum EncDecMode
+	{
+        NotSet,
+        Encode,
+        Decode
+	}
+}

@@ -1,0 +1,11 @@
+namespace FtdiCommunitcationsLib.Enums
+{
+	public enum InlineSpeedoDataWriteTypes
+	{
+        NotSet,
+        MasterParm,
+        Firmware,
+        Core,
+        Serialization
+	}
+}

@@ -1,0 +1,23 @@
+namespace IxtaVio
+{
+    using System;
+    using System.Windows.Forms;
+
+
+    using ReactDataManager;
+    using ReactCommonObjects;
+
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new frmRtmsMain());
+        }
+    }
+}
