@@ -39,7 +39,14 @@ namespace IxnoRix
         BodyControlModule                                = 0x00008,
 		TotallyIntegratedPowerModule					= 0x00009,
         NonProgrammableModule                            = 0x000FF,
-		GenericModule									= 0X00100
+		GenericModule									= 0X00100,
+		EngineECU										= PowertrainEngineControlModule,
+		TrnCtlModl										= TransmissionControlModule,
+		Reserved06										= 0x00006,
+		Reserved07										= 0x00007,
+		UnknownType										= NonProgrammableModule,
+		PCLEngineECU									= 0x00101,
+		PCLTrnCtlModl									= 0x00102
 	}
 
 

@@ -9,4 +9,11 @@ namespace IxnoRix
 	/// Diagtostic bi-directional socket data available callback function.
 	/// </summary>
 	public delegate void DuoIfaceModeLinkCallback(DuoIfaceModeLink classptr, DuoIfaceModeLinkArgs linkargs);
+
+	/// <summary>
+	/// Diagnostic bi-directional socket link.
+	/// </summary>
+	public class DuoIfaceModeLink
+	{
+	}
 }

@@ -94,4 +94,11 @@ namespace IxnoRix
 		public udword Size;
 		public string Name;
 	};
+
+	/// <summary>
+	/// PCM Passthrough message passed to the message callback.
+	/// </summary>
+	public class PassthroughMessageArgs
+	{
+	}
 }

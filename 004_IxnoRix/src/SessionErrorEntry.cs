@@ -17,6 +17,10 @@ namespace IxnoRix
 			ErrorValue = value;
 		}
 
+		public SessionErrorEntry(UInt32 error) : this(error, 0xFFFFFFFF)
+		{
+		}
+
 		public SessionErrorEntry(UInt32 error, UInt32 address)
 		{
 			ErrorValue = error.ToString("X4");
