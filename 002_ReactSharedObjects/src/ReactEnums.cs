@@ -6,6 +6,8 @@ namespace ReactSharedObjects
         ControlHeadNotAttached = 0,
         ControlHeadProgrammingStarted = 1,
         ControlHeadProgrammingFinsihed = 3,
+        Success,
+        IncorrectFW,
     }
 
     public enum LedAutoOffSettings

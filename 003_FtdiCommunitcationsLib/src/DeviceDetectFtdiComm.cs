@@ -464,7 +464,7 @@ namespace FtdiCommunitcationsLib
                             mUserCanceled = DoEventsWithReturn("");
                         }
                     }
-                PCCommLink mLinkObject = new PCCommLink(ftdiPort,false);
+                PCLink mLinkObject = new PCLink(ftdiPort,false);
 
                 
 

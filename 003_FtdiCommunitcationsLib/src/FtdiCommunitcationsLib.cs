@@ -6,7 +6,6 @@ using System.IO;
 
 
 //ReactCommonObjects
-using ReactCommonObjects;
 
 using FtdiCommunitcationsLib.Enums;
 using FtdiCommunitcationsLib.DataClasses;

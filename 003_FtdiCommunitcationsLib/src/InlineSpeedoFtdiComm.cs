@@ -228,7 +228,7 @@ namespace FtdiCommunitcationsLib
             catch (Exception ex)
             {
 
-                if ((mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.DEVICE_NOT_FOUND))
+                if ((mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND))
                 {
                     ValidModeFound = false;
                     throw ex;
@@ -316,7 +316,7 @@ namespace FtdiCommunitcationsLib
             catch (Exception ex)
             {
 
-                if ((mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.DEVICE_NOT_FOUND))
+                if ((mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND))
                 {
                     ValidModeFound = false;
                     throw ex;
@@ -442,7 +442,7 @@ namespace FtdiCommunitcationsLib
             }
             catch (Exception ex)
             {
-                if ((mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.DEVICE_NOT_FOUND))
+                if ((mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND))
                 {
                     ValidModeFound = false;
                     throw ex;
@@ -2123,7 +2123,7 @@ namespace FtdiCommunitcationsLib
                                 case InlineSpeedoDataWriteTypes.Core:
                                 case InlineSpeedoDataWriteTypes.Serialization:
                                     ProgramCommand = InlineSpeedoCommands.ProgramSerialNumInfo;
-                                    OffsetAddress = (uint)InlineSpeedoFlashAddresses.SerialNumber;
+                                    OffsetAddress = (uint)InlineSpeedoFlashAddresses.PartSerial;
                                     DoDataState = InlineSpeedoDataWriteStates.ProcessDataPacket;
                                     LocalProcessString = "Processing Serialization data";
 

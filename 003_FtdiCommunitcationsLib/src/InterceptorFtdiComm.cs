@@ -169,17 +169,17 @@ namespace FtdiCommunitcationsLib
                                 //
                                 // Set failsafes
                                 //
-                                mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FtBits8,
-                                                                    SharpFTD2XX.FtStopBits.FtStopBits1,
-                                                                    SharpFTD2XX.FtParity.FtParityNone);
-                                mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FtFlowNone,
+                                mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FT_BITS_8,
+                                                                    SharpFTD2XX.FtStopBits.FT_STOP_BITS_1,
+                                                                    SharpFTD2XX.FtParity.FT_PARITY_NONE);
+                                mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FT_FLOW_NONE,
                                                            0, 0);
                                 //
                                 // speed up device response
                                 //
                                 mFtdiPort.SetTimeOuts(100, 500);
                                 mFtdiPort.SetBaudRate(57600);
-                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FtPurgeRx | SharpFTD2XX.FtPurge.FtPurgeTx);
+                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_RX | SharpFTD2XX.FtPurge.FT_PURGE_TX);
                                 openPortState = OpenPortStatusStates.DeviceFound;
                             }
                             else
@@ -227,7 +227,7 @@ namespace FtdiCommunitcationsLib
             }
             catch (System.Exception ex)
             {
-                if (mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.FtDeviceNotFound)
+                if (mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     returnSuccess = false;
                     throw ex;
@@ -263,17 +263,17 @@ namespace FtdiCommunitcationsLib
                                 //
                                 // Set failsafes
                                 //
-                                mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FtBits8,
-                                                                    SharpFTD2XX.FtStopBits.FtStopBits1,
-                                                                    SharpFTD2XX.FtParity.FtParityNone);
-                                mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FtFlowNone,
+                                mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FT_BITS_8,
+                                                                    SharpFTD2XX.FtStopBits.FT_STOP_BITS_1,
+                                                                    SharpFTD2XX.FtParity.FT_PARITY_NONE);
+                                mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FT_FLOW_NONE,
                                                            0, 0);
                                 //
                                 // speed up device response
                                 //
                                 mFtdiPort.SetTimeOuts(100, 500);
                                 mFtdiPort.SetBaudRate(57600);
-                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FtPurgeRx | SharpFTD2XX.FtPurge.FtPurgeTx);
+                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_RX | SharpFTD2XX.FtPurge.FT_PURGE_TX);
                                 OpenPortState = OpenPortStatusStates.DeviceFound;
                             }
                             else
@@ -321,7 +321,7 @@ namespace FtdiCommunitcationsLib
             }
             catch (System.Exception ex)
             {
-                if (mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.FtDeviceNotFound)
+                if (mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     returnSuccess = false;
                     throw ex;
@@ -747,10 +747,10 @@ namespace FtdiCommunitcationsLib
                     case ConnectToDeviceStates.OpenPort:
                         if (mFtdiPort.OpenDevice(FtdiSerialNumber))
                         {
-                            mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FtBits8,
-                                                             SharpFTD2XX.FtStopBits.FtStopBits1,
-                                                             SharpFTD2XX.FtParity.FtParityNone);
-                            mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FtFlowNone,
+                            mFtdiPort.SetDataCharacteristics(SharpFTD2XX.FtWordLengths.FT_BITS_8,
+                                                             SharpFTD2XX.FtStopBits.FT_STOP_BITS_1,
+                                                             SharpFTD2XX.FtParity.FT_PARITY_NONE);
+                            mFtdiPort.SetFlowControl(SharpFTD2XX.FtFlowControl.FT_FLOW_NONE,
                                                      0, 0);
                             //
                             // speed up device response
@@ -758,7 +758,7 @@ namespace FtdiCommunitcationsLib
                             mFtdiPort.SetTimeOuts(100, 500);
                             mFtdiPort.SetBaudRate(57600);
 
-                            mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FtPurgeRx | SharpFTD2XX.FtPurge.FtPurgeTx);
+                            mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_RX | SharpFTD2XX.FtPurge.FT_PURGE_TX);
                             ConnectionState = ConnectToDeviceStates.SendConnectCmd;
                         }
                         else

@@ -195,11 +195,11 @@ namespace FtdiCommunitcationsLib
             {
                 if (mFtdiPort != null && mFtdiPort.DeviceIsOpen)
                 {
-                    if (mFtdiPort.GetQueueStatus(ref numRxBytes) == SharpFTD2XX.FT_RESULT.FT_OK)
+                    if ((SharpFTD2XX.FtStatus)mFtdiPort.GetQueueStatus(ref numRxBytes) == SharpFTD2XX.FtStatus.FT_OK)
                     {
                         byte[] RxData = new byte[numRxBytes];
 
-                        if (numRxBytes > 0 && mFtdiPort.Read(ref RxData, (UInt32)RxData.Length) != SharpFTD2XX.FT_RESULT.INVALID_HANDLE)
+                        if (numRxBytes > 0 && mFtdiPort.Read(ref RxData, (UInt32)RxData.Length) > 0)
                         {
                             string RecvData = "";
                             for (int i = 0; i < RxData.Length; i++)

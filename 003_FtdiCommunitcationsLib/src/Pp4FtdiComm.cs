@@ -415,7 +415,7 @@ namespace FtdiCommunitcationsLib
             }
             catch (Exception exc)
             {
-                if (mFtd2.LastReturnCode == SharpFTD2XX.ReturnCodes.FT_DEVICE_NOT_FOUND)
+                if (mFtd2.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     throw exc;
                 }

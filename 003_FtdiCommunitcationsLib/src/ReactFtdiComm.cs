@@ -12,7 +12,6 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using FTD2XX_Net;
 using FtdiCommunitcationsLib.Enums;
-using IxnoRix.HtTypes;
 
 
 
@@ -146,7 +145,7 @@ namespace FtdiCommunitcationsLib
         private int mTimerTicks = 0;
 
         private string mSerialNumber = "";
-        private ReactSharedObjects.ReactConnectedDeviceTypes mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotConnected;
+        private ReactSharedObjects.ReactConnectedDeviceTypes mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotSetNotConnected;
 
         private UInt32 mCurrentDeviceCount = 0;
 
@@ -454,7 +453,7 @@ namespace FtdiCommunitcationsLib
                         case ReactConnectToDeviceStates.NotConnected:
                             DisconnectFromDevice();
                             mConnectedToDevice = false;
-                            mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotConnected;
+                            mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotSetNotConnected;
                             eConnectionProcess = ReactConnectToDeviceStates.Exit;
                             break;
 
@@ -719,7 +718,7 @@ namespace FtdiCommunitcationsLib
                         case ReactConnectToDeviceStates.NotConnected:
                             DisconnectFromDevice();
                             mConnectedToDevice = false;
-                            mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotConnected;
+                            mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotSetNotConnected;
                             eConnectionProcess = ReactConnectToDeviceStates.Exit;
                             break;
 
@@ -907,7 +906,7 @@ namespace FtdiCommunitcationsLib
                 Thread.Sleep(100);
                 
                 // throw away any junk ...
-                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_BOTH);
+                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_ALL);
                 
                 ResetModule();
                 
@@ -922,7 +921,7 @@ namespace FtdiCommunitcationsLib
                 mConnectedToDevice = false;
                 mFtdiPort.CloseDevice();
                 mFtdiPortIsOpen = false; 
-                mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotConnected;
+                mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotSetNotConnected;
             }
         }
 
@@ -1100,7 +1099,7 @@ namespace FtdiCommunitcationsLib
                                 mFtdiPort.SetBaudRate(19200);
 
                                 // Throw away any losse input or output
-                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_BOTH);
+                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_ALL);
 
                                 // Signal Device Found
                                 eOpenPortProcess = Enums.OpenPortStatusStates.DeviceFound;
@@ -1167,7 +1166,7 @@ namespace FtdiCommunitcationsLib
             } // end try {
             catch (Exception ex )
             {
-                if (mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.FT_DEVICE_NOT_FOUND)
+                if (mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     bReturnValue = false;
                     throw ex;
@@ -1232,7 +1231,7 @@ namespace FtdiCommunitcationsLib
                                 mFtdiPort.SetBaudRate(19200);
 
                                 // Throw away any losse input or output
-                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_BOTH);
+                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_ALL);
 
                                 // Signal Device Found
                                 eOpenPortProcess = Enums.OpenPortStatusStates.DeviceFound;
@@ -1297,7 +1296,7 @@ namespace FtdiCommunitcationsLib
             } // end try {
             catch (Exception ex)
             {
-                if (mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.FT_DEVICE_NOT_FOUND)
+                if (mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     bReturnValue = false;
                     throw ex;
@@ -1359,7 +1358,7 @@ namespace FtdiCommunitcationsLib
                                 mFtdiPort.SetBaudRate(19200);
 
                                 // Throw away any losse input or output
-                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_BOTH);
+                                mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_ALL);
 
                                 // Signal Device Found
                                 eOpenPortProcess = Enums.OpenPortStatusStates.DeviceFound;
@@ -1420,7 +1419,7 @@ namespace FtdiCommunitcationsLib
             }
             catch (Exception ex)
             {
-                if (mFtdiPort.LastReturnCode == SharpFTD2XX.ReturnCodes.FT_DEVICE_NOT_FOUND)
+                if (mFtdiPort.LastFtStatusMessage == SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     bReturnValue = false;
                     throw ex;
@@ -1678,7 +1677,7 @@ namespace FtdiCommunitcationsLib
 
             public ReactSharedObjects.LedAutoOffSettings ReadLedAutoOffSettingFromEeprom()
             {
-                ReactSharedObjects.LedAutoOffSettings oReturnCode = ReactSharedObjects.LedAutoOffSettings.On;
+                ReactSharedObjects.LedAutoOffSettings oReturnCode = ReactSharedObjects.LedAutoOffSettings.AutoOffIsOn;
 
                 // read off the version and recycle
                 byte[] bytePayloadOut = new byte[0];
@@ -1689,17 +1688,17 @@ namespace FtdiCommunitcationsLib
                     {
                         if ((bytePayloadOut[0] & 0x01) == 0x01)
                         {
-                            oReturnCode = ReactSharedObjects.LedAutoOffSettings.On;
+                            oReturnCode = ReactSharedObjects.LedAutoOffSettings.AutoOffIsOn;
                         }
                         else
                         {
-                            oReturnCode = ReactSharedObjects.LedAutoOffSettings.Off;
+                            oReturnCode = ReactSharedObjects.LedAutoOffSettings.AlwaysOn;
                         }
                     }
                 }
                 else
                 {
-                    oReturnCode = ReactSharedObjects.LedAutoOffSettings.On;
+                    oReturnCode = ReactSharedObjects.LedAutoOffSettings.AutoOffIsOn;
                 }
 
                 return (oReturnCode);
@@ -1741,7 +1740,7 @@ namespace FtdiCommunitcationsLib
 
             public ReactSharedObjects.ControlHeadProgStatus PoolForControlHeadProgStatus(int timeOutInMilliSecs)
             {
-                ReactSharedObjects.ControlHeadProgStatus oReturnCode = ReactSharedObjects.ControlHeadProgStatus.na;
+                ReactSharedObjects.ControlHeadProgStatus oReturnCode = ReactSharedObjects.ControlHeadProgStatus.ControlHeadProgStatusUnknown;
 
                 byte[] bytesOut = new byte[0];
                 // need to do a few things here.  first save off rx timeout, restore at the end.
@@ -1792,7 +1791,7 @@ namespace FtdiCommunitcationsLib
                     }
                     else if (bytesOut[0] == 1)
                     {
-                        oReturnCode = ReactSharedObjects.ControlHeadProgStatus.Progressing;
+                        oReturnCode = ReactSharedObjects.ControlHeadProgStatus.ControlHeadProgrammingStarted;
                     }
                     else if (bytesOut[0] == 3)
                     {
@@ -1800,7 +1799,7 @@ namespace FtdiCommunitcationsLib
                     }
                     else
                     {
-                        oReturnCode = ReactSharedObjects.ControlHeadProgStatus.na;
+                        oReturnCode = ReactSharedObjects.ControlHeadProgStatus.ControlHeadProgStatusUnknown;
                     }
 
 
@@ -1808,7 +1807,7 @@ namespace FtdiCommunitcationsLib
                 }
                 else
                 {
-                    oReturnCode = ReactSharedObjects.ControlHeadProgStatus.na;
+                    oReturnCode = ReactSharedObjects.ControlHeadProgStatus.ControlHeadProgStatusUnknown;
                 }
 
                 return (oReturnCode);
@@ -1938,7 +1937,7 @@ namespace FtdiCommunitcationsLib
                     {
 
                         // Update, write back with Led value changed ...
-                        if (Setting == ReactSharedObjects.LedAutoOffSettings.On)
+                        if (Setting == ReactSharedObjects.LedAutoOffSettings.AutoOffIsOn)
                         {
                             byteDataIn[0] = (byte)(byteDataIn[0] | 0x01);
                         }
@@ -3088,7 +3087,7 @@ namespace FtdiCommunitcationsLib
                     else if (iRetryCnt == 0)
                     {
                         // purge buffers here
-                        mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_BOTH);
+                        mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_ALL);
                         System.Threading.Thread.Sleep(25);
                         iRetryCnt = this.Write(ref dataOut);
 

@@ -748,7 +748,7 @@ namespace FtdiCommunitcationsLib
                             {
                                 ConnectionChanged(new
                                     ReactConnectionStatusChangedEventArgs(mConnectedToDevice,
-                                    ReactConnectedDeviceTypes.React_Tester_Box, false));
+                                    ReactConnectedDeviceTypes.TesterBox, false));
 
                             } // End of if (ConnectionChanged != null)
 
@@ -789,7 +789,7 @@ namespace FtdiCommunitcationsLib
                     {
                         ConnectionChanged(new
                             ReactConnectionStatusChangedEventArgs(mConnectedToDevice,
-                            ReactConnectedDeviceTypes.None, false));
+                            ReactConnectedDeviceTypes.NotSetNotConnected, false));
 
                     } // End of if ( ConnectionChanged != null)
 
@@ -915,7 +915,7 @@ namespace FtdiCommunitcationsLib
             } // End of try
             catch (Exception ex)
             {
-                if (mFtdiPort.LastReturnCode == FTD2XX_Net.SharpFTD2XX.ReturnCodes.FT_DEVICE_NOT_FOUND)
+                if (mFtdiPort.LastFtStatusMessage == FTD2XX_Net.SharpFTD2XX.FtStatus.FT_DEVICE_NOT_FOUND)
                 {
                     retVal = false;
                     throw (ex);

@@ -139,7 +139,7 @@ public class PCLink : DeviceLink
     [Flags]
     public enum PCLDeviceFlags : uint
     {
-        None = 0, Loader = 1, VSSOnly = 2
+        None = 0, Loader = 1, VSSOnly = 2, Spectrum = 4
     }
 
     public struct PCLErrorInfo
@@ -170,6 +170,9 @@ public class PCLink : DeviceLink
     public bool BootloaderLink { get { return lBootloaderLink; } }
 
     public PCLDeviceFlags DeviceFlags { get { return lDeviceFlags; } }
+
+    // A Spectrum sets the Spectrum bit (the next free bit) in the device flags of parameter 0x011A that OpenLink reads.
+    public bool IsSpectrumDevice { get { return (lDeviceFlags & PCLDeviceFlags.Spectrum) == PCLDeviceFlags.Spectrum; } }
 
     public PCLink()
     {
