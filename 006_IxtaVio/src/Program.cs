@@ -5,7 +5,7 @@ namespace IxtaVio
 
 
     using ReactDataManager;
-    using ReactCommonObjects;
+    using ReactSharedObjects;
 
     static class Program
     {

@@ -36,6 +36,7 @@ namespace IxtaVio
             mLoadingControls = true;
             txtDefaultCurveSetPath.Text = Properties.Settings.Default.DefaultCurveSetFilePath;
             txtDefaultCurePath.Text = Properties.Settings.Default.DefaultCurveFilePath;
+            nudViewRecentFileCOunt.Value = Properties.Settings.Default.ShowRecentFileCount;
             chkAutoReadCurveDataOnConnect.Checked = Properties.Settings.Default.ReadCurveDataOnConnect;
             chkAutoCheckForModuleUpdates.Checked = Properties.Settings.Default.AutoCheckForUpdatesWhenModuleIsConnected;
             chkFirstTimeUse.Checked = Properties.Settings.Default.FirstTimeStartUp;

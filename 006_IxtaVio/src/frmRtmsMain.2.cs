@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
-using ReactCommonObjects;
 using ReactDataManager;
 using IxtaVio.TunerUpdate1;
 using Settings = IxtaVio.Properties.Settings;
@@ -176,6 +175,8 @@ namespace IxtaVio
                                     states = ReactUpdateSates.WriteApplicationFileToDevice;
                                 else if (mReactUpdateDetails.UpdateService.HasTuneFileUpdate)
                                     states = ReactUpdateSates.WriteTuneFileToDevice;
+                                else
+                                    states = ReactUpdateSates.NoUpdates;
                             }
                             else
                             {
@@ -613,7 +614,7 @@ namespace IxtaVio
 
             try
             {
-                if (!(EnableProxy() || mUs.PingWebServer()))
+                if (!(EnableProxy() && mUs.PingWebServer()))
                 {
                     MessageBox.Show(this,
                         $@"Could not download or save Prirovik Stock Curve Set for React {TuneName}.{Environment.NewLine}Make sure you are connected to the Internet.",

@@ -574,7 +574,7 @@ namespace IxtaVio
                     {
                         // Only the react connection mode fills the device panel and may auto-read
                         // curves; other modes connect without changing the panel.
-                        if (ea.ConnectionMode == ReactSharedObjects.ConnectionModes.react)
+                        if (ea.ConnectionMode == ReactSharedObjects.ConnectionModes.Bootloader)
                         {
                             SetDeviceInfoGroupBoxControlsForConnected();
                             if (Properties.Settings.Default.ReadCurveDataOnConnect)
@@ -993,13 +993,13 @@ namespace IxtaVio
                     lOfd.Multiselect = false;
                     lOfd.DefaultExt = ".rdt";
                     lOfd.Title = "Import React Curve From File";
-                    // Starts in the default curve set folder when that setting names an existing
+                    // Starts in the default curve folder when that setting names an existing
                     // folder.
-                    if (Properties.Settings.Default.DefaultCurveSetFilePath != "")
+                    if (Properties.Settings.Default.DefaultCurveFilePath != "")
                     {
-                        if (System.IO.Directory.Exists(Properties.Settings.Default.DefaultCurveSetFilePath))
+                        if (System.IO.Directory.Exists(Properties.Settings.Default.DefaultCurveFilePath))
                         {
-                            lOfd.InitialDirectory = Properties.Settings.Default.DefaultCurveSetFilePath;
+                            lOfd.InitialDirectory = Properties.Settings.Default.DefaultCurveFilePath;
                         }
                     }
                     var lDlgResult = lOfd.ShowDialog(this);

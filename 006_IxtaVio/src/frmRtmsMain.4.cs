@@ -14,11 +14,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using Microsoft.Win32;
-using ReactCommonObjects;
+using ReactSharedObjects;
 using ReactDataManager;
 using IxtaVio.Properties;
 using System.Windows.Forms.DataVisualization.Charting;
-using MACTrackBarLib;
 using System.Collections.Generic;
 
 namespace IxtaVio
@@ -739,9 +738,9 @@ namespace IxtaVio
                     {
                         // Any previous label is removed before the new text is applied.
                         ClearDataPointLabel(ref dataPoint);
+                        dataPoint.Label = TextToDisplay;
+                        dataPoint.IsValueShownAsLabel = true;
                     }
-                    dataPoint.Label = TextToDisplay;
-                    dataPoint.IsValueShownAsLabel = true;
                 }
             }
             catch (Exception ex)
@@ -853,7 +852,7 @@ namespace IxtaVio
                     // Clearing the selection returns MouseMove to hover mode.
                     mSelectedDataPoint = null;
                     mDataPointLower = null;
-                    mDataPointLower = null;
+                    mDataPointHigher = null;
                     mSelectedIndex = -1;
                     chrtTuneCurve.Invalidate();
                     chrtTuneCurve.Cursor = Cursors.Default;
@@ -1059,7 +1058,7 @@ namespace IxtaVio
                             newX = (int)mDataPointLower.XValue + 1;
                         }
                         // make sure we do not pass the higher point while adjusting up
-                        else if (newX >= mDataPointHigher.XValue && mDataPointHigher != null)
+                        else if (mDataPointHigher != null && newX >= mDataPointHigher.XValue)
                         {
                             newX = (int)mDataPointHigher.XValue - 1;
                         }

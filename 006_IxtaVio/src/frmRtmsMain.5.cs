@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
 using ReactDataManager;
-using ReactCommonObjects;
+using ReactSharedObjects;
 
 namespace IxtaVio
 {
@@ -423,6 +423,11 @@ namespace IxtaVio
         {
             // The tick only sets mTimeExpired. It does not stop the timer or reset the flag.
             mTimeExpired = true;
+        }
+
+        private void btnDisconnect_Click(object sender, EventArgs e)
+        {
+            mRtcManager.Disconnect();
         }
 
         private void tsmiExitMain_Click(object sender, EventArgs e)

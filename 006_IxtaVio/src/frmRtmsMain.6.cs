@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Serialization;
 
-using ReactCommonObjects;
+using ReactSharedObjects;
 using ReactDataManager;
 
 namespace IxtaVio
