@@ -895,6 +895,7 @@ namespace FtdiCommunitcationsLib
                 if (mConnectedToDevice == true)
                 {
                     mConnectedToDevice = false;
+                    mConnectedDeviceType = ReactSharedObjects.ReactConnectedDeviceTypes.NotSetNotConnected;
 
                     // update connect status ...
                     if (ConnectionChanged != null)
@@ -1464,7 +1465,9 @@ namespace FtdiCommunitcationsLib
 
                                     // get new device info, verify
                                     ReactSharedObjects.ReactDeviceInfo oDeviceInfoCheck = new ReactSharedObjects.ReactDeviceInfo();
-                                    oDeviceInfoCheck = mDeviceInfo;
+                                    oDeviceInfoCheck.SerialNumber = mDeviceInfo.SerialNumber;
+                                    oDeviceInfoCheck.PartNumber = mDeviceInfo.PartNumber;
+                                    oDeviceInfoCheck.RawPersonalityTypeValue = mDeviceInfo.RawPersonalityTypeValue;
 
                                     this.GetAdditionalDeviceInfo();
 
@@ -1736,6 +1739,32 @@ namespace FtdiCommunitcationsLib
             public void PoolForDataLogData()
             {
                 byte[] bytePayloadOut = new byte[0];
+                // save off rx timeout, restore at the end
+                UInt32 OldRxTimeout = this.mFtdiPort.RX_TimeOut;
+
+                //  set the rx timer to a lower number, only the frames waiting are read
+                this.mFtdiPort.SetTimeOuts(50, this.mFtdiPort.TX_TimeOut);
+                try
+                {
+                    bytePayloadOut = this.ReadDataMessage(Cmd.DataLog);
+                    while (bytePayloadOut.Length != 0)
+                    {
+                        // one event per log byte
+                        foreach (byte bLogByte in bytePayloadOut)
+                        {
+                            if (DataLogDataReceived != null)
+                            {
+                                DataLogDataReceived(new ReactSharedObjects.ReactDatalogDataReceivedEventArgs(bLogByte));
+                            }
+                        }
+                        bytePayloadOut = this.ReadDataMessage(Cmd.DataLog);
+                    }
+                }
+                finally
+                {
+                    // restore the rx timeout
+                    this.mFtdiPort.SetTimeOuts(OldRxTimeout, this.mFtdiPort.TX_TimeOut);
+                }
             }
 
             public ReactSharedObjects.ControlHeadProgStatus PoolForControlHeadProgStatus(int timeOutInMilliSecs)

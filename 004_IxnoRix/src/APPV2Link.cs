@@ -368,7 +368,7 @@ namespace IxnoRix
 
             if (lCommPort == null) lLastError = HTError.HTERR_COMM_NOTBOUND;
             else if (!lLinkEstablished) lLastError = HTError.HTERR_LINK_PCL_NOTOPEN;
-            else if ((buffer == null) || (buffofst < 0) || (size < 0) || ((buffofst + size) > lConfigMemSize) || ((buffofst + size) > buffer.Length)) lLastError = HTError.HTERR_PARAM;
+            else if ((buffer == null) || (buffofst < 0) || (size < 0) || ((cfgofst + size) > lConfigMemSize) || ((buffofst + size) > buffer.Length)) lLastError = HTError.HTERR_PARAM;
             else
             {
                 lTxMsgType = MessageType.SetConfigOffset;

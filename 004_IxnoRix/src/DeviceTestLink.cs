@@ -264,7 +264,11 @@ namespace IxnoRix
                 if (CommPort.RecvBuffer(ref lRecvBuff, lIDX, 1))
                 {
                     byte c = lRecvBuff[lIDX];
-                    if ((c == '\n') || (c == '\r'))
+                    if (((c == '\n') || (c == '\r')) && (lIDX == 0))
+                    {
+                        // line end left over from the previous reply (WaitForReply stops at '\r')
+                    }
+                    else if ((c == '\n') || (c == '\r'))
                     {
                         lRecvBuff[lIDX] = 0;
                         lResult = MemoryHandler.GetStringFromBuffer(ref lRecvBuff, 0);

@@ -2106,7 +2106,7 @@ namespace IxnoRix
         /// </summary>
         private bool lResetLPC54608Device()
         {
-            bool success = true;
+            bool success = false;
 
             lLastError = HTError.HTERR_INTERNAL;
             if (lCommPort.SetHardwareLines(CommBase.RS232HardwareLines.None))

@@ -319,9 +319,14 @@ public class PCLink : DeviceLink
                                     if (lReceiveBuffer.Length < lMaxTransmitSize)
                                         lReceiveBuffer = new byte[lMaxTransmitSize];
 
-                                    if (lAvailableLinkSpeeds.Count > 1)
+                                    int lSpeedIndex = lAvailableLinkSpeeds.Count - 1;
+
+                                    while (lSpeedIndex > 0 && lCommPort.IsSpeedAvailable(lAvailableLinkSpeeds[lSpeedIndex]) == false)
+                                        lSpeedIndex--;
+
+                                    if (lSpeedIndex > 0)
                                     {
-                                        lOk = lSetLinkSpeed(lAvailableLinkSpeeds[lAvailableLinkSpeeds.Count - 1]);
+                                        lOk = lSetLinkSpeed(lAvailableLinkSpeeds[lSpeedIndex]);
                                     }
 
                                     if (lBootloaderLink == false)
@@ -673,7 +678,7 @@ public class PCLink : DeviceLink
                     {
                         lOk = false;
                         lLastError = HTError.HTERR_LINK_PCL_FAIL;
-                        lLastLinkError = MemoryHandler.GetUInt16FromBuffer(ref buffer, 0);
+                        lLastLinkError = MemoryHandler.GetUInt16FromBuffer(ref buffer, bufferoffset);
                     }
                     else
                     {                        
@@ -785,7 +790,7 @@ public class PCLink : DeviceLink
 
             lOk = lSendAckdPacket(Command.MemoryErase, 9, (uint)PCLTimeouts.VeryVeryLong);
 
-            if ((lGetReceivedCommandMode() & 0x4000) == 0x4000)
+            if (lOk && (lGetReceivedCommandMode() & 0x4000) == 0x4000)
             {
                 lOk = false;
                 lLastError = HTError.HTERR_LINK_PCL_FAIL;

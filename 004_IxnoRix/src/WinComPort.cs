@@ -175,11 +175,13 @@ namespace IxnoRix
             {
                 try
                 {
-                    if (lSerialPort.Read(buffer, (int)offset, (int)buffsize) < (int)buffsize)
-                        this.lLastError = HTError.HTERR_COMM_RS232_RECV;
-                    else
-                        this.lLastError = HTError.HTERR_NONE;
+                    int lRead = 0;
 
+                    // SerialPort.Read returns what has arrived; read on until all of it is in (or it times out)
+                    while (lRead < (int)buffsize)
+                        lRead += lSerialPort.Read(buffer, (int)offset + lRead, (int)buffsize - lRead);
+
+                    this.lLastError = HTError.HTERR_NONE;
                     success = true;
                 }
                 catch (InvalidOperationException)

@@ -32,6 +32,7 @@ namespace ReactDataManager
         public event ReactFileWriteStartedEventHandler DeviceWriteStarted;
         public event ReactFilePacketWrittenHandler PackerWrittenToDevice;
         public event ReactFileWriteEndedEventHandler DeviceWriteEnded;
+        public event ReactDataLogDataReceivedEventHandler DataLogDataReceived;
 
         
         //Providers
@@ -115,6 +116,7 @@ namespace ReactDataManager
             mReactComm.DeviceWriteStarted += new ReactFileWriteStartedEventHandler(mReactComm_DeviceWriteStarted);
             mReactComm.PackerWrittenToDevice += new ReactFilePacketWrittenHandler(mReactComm_PackerWrittenToDevice);
             mReactComm.DeviceWriteEnded += new ReactFileWriteEndedEventHandler(mReactComm_DeviceWriteEnded);
+            mReactComm.DataLogDataReceived += new ReactDataLogDataReceivedEventHandler(mReactComm_DataLogDataReceived);
         }
 
         private void tmrMilliSec_Elapsed(object sender, ElapsedEventArgs e)
@@ -167,6 +169,11 @@ namespace ReactDataManager
         private void mReactComm_ConnectionChanged(ReactConnectionStatusChangedEventArgs ea)
         {
             if (ConnectionChanged != null) ConnectionChanged(ea);
+        }
+        private bool mReactComm_DataLogDataReceived(ReactDatalogDataReceivedEventArgs ea)
+        {
+            if (DataLogDataReceived != null) return DataLogDataReceived(ea);
+            return false;
         }
         public void Disconnect()
         {
@@ -222,6 +229,7 @@ namespace ReactDataManager
                     mHasDataSet = true;
                     return true;
                 }
+                mHasDataSet = false;
                 return false;
             }
             catch (Exception ex)
@@ -276,6 +284,7 @@ namespace ReactDataManager
         public bool ReadRawParmAndCurveFromDevice(ref byte[] DataOut)
         {
             byte[] RawParmCurve = new byte[0];
+            bool retVal = false;
             try
             {
                 if (mReactComm.ConnectedToDevice == true)
@@ -285,15 +294,16 @@ namespace ReactDataManager
                     {
                         DataOut = new byte[RawParmCurve.Length];
                         RawParmCurve.CopyTo(DataOut, 0);
+                        retVal = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-                CurveDataSet = null;
+                DataOut = null;
                 throw ex;
             }
-            return true;
+            return retVal;
         }
         public bool ReadDataSetFromDevice()
         {
@@ -446,14 +456,14 @@ namespace ReactDataManager
             }
             return retVal;
         }
-        public bool WritePersonalityTypeToReactModule(byte Personality)
+        public bool WritePersonalityTypeToReactModule(UInt16 Personality)
         {
             bool retVal = false;
             try
             {
                 if (mReactComm.ConnectedToDevice == true)
                 {
-                    if (mReactComm.WritePersonalityTypeToEeprom((ushort)Personality) == true)
+                    if (mReactComm.WritePersonalityTypeToEeprom(Personality) == true)
                         retVal = true;
                     else retVal = false;
                 }
@@ -554,6 +564,11 @@ namespace ReactDataManager
                 mTimerTicks = 0;
             }
             return retVal;
+        }
+
+        public void PoolForDataLogData()
+        {
+            mReactComm.PoolForDataLogData();
         }
 
         public bool WriteLedAutoOffSettingToModule(LedAutoOffSettings Setting)

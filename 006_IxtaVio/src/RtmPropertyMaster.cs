@@ -27,6 +27,21 @@ namespace IxtaVio
     public partial class ucReactCurveSetPropertyGrid : System.Windows.Forms.UserControl
     {
         /// <summary>
+        /// Finds the non-public field that holds an attribute's value: under .NET by its name
+        /// (looked up ignoring case), under Mono, whose attributes keep the value in the backing
+        /// field of their property, by that backing field.
+        /// </summary>
+        private static FieldInfo GetAttributeField(Type AttributeType, string FieldName)
+        {
+            FieldInfo fi = AttributeType.GetField(FieldName, BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+            if (fi == null)
+            {
+                fi = AttributeType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(f => f.Name.EndsWith(">k__BackingField"));
+            }
+            return fi;
+        }
+
+        /// <summary>
         /// The root object bound to pgCurveSet. Each property is a node in the grid, grouped by
         /// Category. The control overwrites the child values after construction, so the field
         /// initializers only matter before SetPropertyGrid runs.
@@ -150,7 +165,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 ReadOnlyAttribute attrib = (ReadOnlyAttribute)(pd.Attributes[typeof(ReadOnlyAttribute)]);
-                FieldInfo isReadOnly = attrib.GetType().GetField("IsReadOnly", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isReadOnly = GetAttributeField(attrib.GetType(), "IsReadOnly");
                 isReadOnly.SetValue(attrib, IsReadOnly);
             }
 
@@ -179,7 +194,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -262,7 +277,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -356,7 +371,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -434,7 +449,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -610,7 +625,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 ReadOnlyAttribute attrib = (ReadOnlyAttribute)(pd.Attributes[typeof(ReadOnlyAttribute)]);
-                FieldInfo isReadOnly = attrib.GetType().GetField("IsReadOnly", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isReadOnly = GetAttributeField(attrib.GetType(), "IsReadOnly");
                 isReadOnly.SetValue(attrib, IsReadOnly);
             }
 
@@ -628,7 +643,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -789,7 +804,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 DisplayNameAttribute attrib = (DisplayNameAttribute)(pd.Attributes[typeof(DisplayNameAttribute)]);
-                FieldInfo displayName = attrib.GetType().GetField("_DisplayName", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo displayName = GetAttributeField(attrib.GetType(), "_DisplayName");
                 displayName.SetValue(attrib, DisplayText);
             }
 
@@ -812,7 +827,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 ReadOnlyAttribute attrib = (ReadOnlyAttribute)(pd.Attributes[typeof(ReadOnlyAttribute)]);
-                FieldInfo isReadOnly = attrib.GetType().GetField("IsReadOnly", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isReadOnly = GetAttributeField(attrib.GetType(), "IsReadOnly");
                 isReadOnly.SetValue(attrib, IsReadOnly);
             }
 
@@ -830,7 +845,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 BrowsableAttribute attrib = (BrowsableAttribute)(pd.Attributes[typeof(BrowsableAttribute)]);
-                FieldInfo isBrowsable = attrib.GetType().GetField("Browsable", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isBrowsable = GetAttributeField(attrib.GetType(), "Browsable");
                 isBrowsable.SetValue(attrib, bIsBrowsable);
             }
 
@@ -881,7 +896,7 @@ namespace IxtaVio
             {
                 PropertyDescriptor pd = TypeDescriptor.GetProperties(typeof(T))[strPropertyName];
                 ReadOnlyAttribute attrib = (ReadOnlyAttribute)(pd.Attributes[typeof(ReadOnlyAttribute)]);
-                FieldInfo isReadOnly = attrib.GetType().GetField("IsReadOnly", BindingFlags.IgnoreCase | BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo isReadOnly = GetAttributeField(attrib.GetType(), "IsReadOnly");
                 isReadOnly.SetValue(attrib, IsReadOnly);
             }
 
