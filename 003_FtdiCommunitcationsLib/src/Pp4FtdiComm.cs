@@ -401,8 +401,11 @@ namespace FtdiCommunitcationsLib
                             break;
                         case ConnectionStatusStates.PrepareForExit:
                             mDeviceIsOpen = mIsOpen;
-                            mFtd2.ResetDevice();
-                            mFtd2.CloseDevice();
+                            if (true) // If port is not open, set back into known state
+                            {
+                                mFtd2.ResetDevice();
+                                mFtd2.CloseDevice();
+                            }
                             mExitFlag = mIsOpen;
                             ConnectionStatus = ConnectionStatusStates.Exit;
                             break;
@@ -604,6 +607,7 @@ namespace FtdiCommunitcationsLib
                     }
                     tmpInt++;
                 }
+                tmpInt++;   // VIN is null terminated
 
                 if ((0xFF == (byte)mDeviceStatusInformation.CurrentVin[0]) || (0x00 == (byte)mDeviceStatusInformation.CurrentVin[0]) || ('?' == mDeviceStatusInformation.CurrentVin[0]))
                     mDeviceStatusInformation.CurrentVin = "";

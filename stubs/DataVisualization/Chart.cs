@@ -258,6 +258,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public string Name { get; set; }
 
         internal Chart Chart { get; set; }
+
+        /// <summary>
+        /// A change of what is drawn repaints the chart, as with the real control.
+        /// </summary>
+        internal void Invalidate()
+        {
+            if (Chart != null)
+                Chart.Invalidate();
+        }
     }
 
     public class ChartNamedElementCollection<T> : Collection<T> where T : ChartNamedElement
@@ -430,8 +439,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Docking = Docking.Right;
         }
 
+        private bool mEnabled;
+
         public string Title { get; set; }
-        public bool Enabled { get; set; }
+        public bool Enabled { get { return mEnabled; } set { mEnabled = value; Invalidate(); } }
         public Docking Docking { get; set; }
     }
 
@@ -460,10 +471,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Series : ChartNamedElement
     {
-        private DataPointCollection mPoints = new DataPointCollection();
+        private DataPointCollection mPoints;
+        private bool mEnabled;
 
         public Series()
         {
+            mPoints = new DataPointCollection(this);
             Enabled = true;
             ChartType = SeriesChartType.Line;
             Color = Color.SteelBlue;
@@ -481,7 +494,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Color Color { get; set; }
         public ChartDashStyle BorderDashStyle { get; set; }
         public int BorderWidth { get; set; }
-        public bool Enabled { get; set; }
+        public bool Enabled { get { return mEnabled; } set { mEnabled = value; Invalidate(); } }
         public MarkerStyle MarkerStyle { get; set; }
         public int MarkerSize { get; set; }
         public string CustomProperties { get; set; }
@@ -574,6 +587,25 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPointCollection : Collection<DataPoint>
     {
+        private Series mSeries;
+
+        internal DataPointCollection(Series series)
+        {
+            mSeries = series;
+        }
+
+        protected override void InsertItem(int index, DataPoint item)
+        {
+            base.InsertItem(index, item);
+            mSeries.Invalidate();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            mSeries.Invalidate();
+        }
+
         public int AddXY(double xValue, double yValue)
         {
             Add(new DataPoint(xValue, yValue));

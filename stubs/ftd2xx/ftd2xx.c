@@ -38,6 +38,8 @@ static const stub_model *models[] =
     &pclink_model, &appv2_model, &appv2_silent_model, &appv2_badkey_model,
     &lpc2129_model, &lpc2366_model, &lpc2368_model, &lpc54608_model,
     &testunit2129_model, &testunit2368_model, &testunitme20_model,
+    &interceptor_model, &interceptor_app_model, &inline_model, &inline_v2_model, &pp4_model,
+    &a1_model, &spectrum_model, &testerbox_model, &nitrous_model,
 };
 
 typedef struct

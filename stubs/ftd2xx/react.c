@@ -216,6 +216,8 @@ static void react_lines(stub_dev *d, int rts, int dtr)
         r->reset_ms = stub_now_ms();
         r->host_spoke = 0;
         r->last_log_ms = 0;
+        r->pedal = 0;
+        r->mode = 0;
     }
     r->rts = rts;
 }
