@@ -401,7 +401,7 @@ namespace FtdiCommunitcationsLib
                             break;
                         case ConnectionStatusStates.PrepareForExit:
                             mDeviceIsOpen = mIsOpen;
-                            if (true) // If port is not open, set back into known state
+                            if (!mIsOpen) // If port is not open, set back into known state
                             {
                                 mFtd2.ResetDevice();
                                 mFtd2.CloseDevice();

@@ -28,7 +28,7 @@
 #define FT_LIST_BY_INDEX    0x40000000u
 #define FT_LIST_ALL         0x20000000u
 
-#define MAX_DEVICES 32
+#define MAX_DEVICES 128
 #define MAX_HANDLES 32
 
 /* the models the stand-in knows; later models add their entry here */

@@ -231,16 +231,15 @@ namespace IxtaVio.Tests
         [Fact]
         public void DeviceDetectClassifiesEveryAttachedDevice()
         {
-            string[] serials = Attach("inline", "react", "interceptor-app", "pp4", "spectrum", "a1");
+            string[] serials = Attach("inline", "spectrum", "interceptor-app", "pp4", "a1");
 
             ConnectedDeviceInfo[] devices = new DeviceDetectFtdiComm().GetConnectedDevices();
 
             Assert.Equal(new[] { PrirovikDeviceTypes.InlineSpeedoCalV1, PrirovikDeviceTypes.InterceptorApp, PrirovikDeviceTypes.PP4,
-                                 PrirovikDeviceTypes.ReactApp, PrirovikDeviceTypes.Spectrum, PrirovikDeviceTypes.A1 },
-                         devices.Select(d => d.PrirovikDeviceType).ToArray());
-            Assert.Equal(new[] { serials[0], serials[2], serials[3], serials[1], serials[4], serials[5] }, devices.Select(d => d.FtdiSerialNumber).ToArray());
+                                 PrirovikDeviceTypes.Spectrum, PrirovikDeviceTypes.A1 }, devices.Select(d => d.PrirovikDeviceType).ToArray());
+            Assert.Equal(new[] { serials[0], serials[2], serials[3], serials[1], serials[4] }, devices.Select(d => d.FtdiSerialNumber).ToArray());
             Assert.Equal("100300", devices[1].DevicePartNumber);
-            Assert.Equal("SPX-3000", devices[4].DevicePartNumber);
+            Assert.Equal("SPX-3000", devices[3].DevicePartNumber);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using FTD2XX_Net;
 using FtdiCommunitcationsLib;
 using ReactDataManager;
 using ReactSharedObjects;
@@ -13,14 +15,38 @@ namespace IxtaVio.Tests
     /// The module jobs of RtcDataManager on the stand-in REACT module (stubs/ftd2xx, picked by FTD2XX_STUB_DEVICES).
     /// </summary>
     [Collection("REACT module")]
-    public class ReactModuleTests
+    public class ReactModuleTests : IDisposable
     {
         private static int sSerial;
+        private readonly List<object> mOwners = new List<object>();
+
+        static ReactModuleTests()
+        {
+            // the pollers of all managers made so far may try to connect at once when the device count changes
+            ThreadPool.SetMinThreads(64, 64);
+        }
+
+        // Disconnects and stops the device poll of every manager the test made, so none takes the module of a
+        // later test
+        public void Dispose()
+        {
+            foreach (object owner in mOwners)
+            {
+                object comm = owner is RtcDataManager ? Field(owner, "mReactComm") : owner;
+                ((ReactFtdiComm)comm).DisconnectFromDevice();
+                ((SharpFTD2XX)Field(comm, "mFtdiPort")).PollForDeviceCount = false;
+            }
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
 
         // Plugs a fresh module of the model in place of the attached one (the device count stays 1, so the
         // pollers of earlier managers see no change) and waits until the new one's first poll has connected or
         // given up. A poller started in the same second may take the module first: then plug in another.
-        private static T Attach<T>(string model, Func<T> create, Action<T, ReactConnectionStatusChangedEventHandler, ReactConnectionStatusEventHandler> hook, out string outcome)
+        private T Attach<T>(string model, Func<T> create, Action<T, ReactConnectionStatusChangedEventHandler, ReactConnectionStatusEventHandler> hook, out string outcome)
         {
             for (int attempt = 0; ; attempt++)
             {
@@ -28,20 +54,21 @@ namespace IxtaVio.Tests
                 string last = "none";
                 ManualResetEvent done = new ManualResetEvent(false);
                 T target = create();
+                mOwners.Add(target);
                 hook(target, ea => { if (ea.IsConnected) { last = "connected"; done.Set(); } },
                     ea => { if (ea.StatusText.StartsWith("Could not") || ea.StatusText.StartsWith("Unable")) { last = ea.StatusText; done.Set(); } });
                 done.WaitOne(8000);
                 outcome = last;
-                if (!last.StartsWith("Unable") || attempt == 2) return target;
+                if (!(last == "none" || last.StartsWith("Unable")) || attempt == 2) return target;
             }
         }
 
-        private static RtcDataManager Connect(out string outcome, string model = "react")
+        private RtcDataManager Connect(out string outcome, string model = "react")
         {
             return Attach(model, () => new RtcDataManager(), (m, c, s) => { m.ConnectionChanged += c; m.DeviceConnectionStatus += s; }, out outcome);
         }
 
-        private static RtcDataManager Connect()
+        private RtcDataManager Connect()
         {
             string outcome;
             RtcDataManager m = Connect(out outcome);
@@ -68,7 +95,6 @@ namespace IxtaVio.Tests
             Assert.Equal(1031, info.RawPersonalityTypeValue);
             Assert.Equal(LedAutoOffSettings.AlwaysOn, info.LedSetting);
             Assert.Equal(OnOff.Off, info.DataLogging);
-            m.Disconnect();
         }
 
         [Fact]
@@ -96,7 +122,6 @@ namespace IxtaVio.Tests
             Assert.True(m.ReadDataSetFromDevice());
             Assert.Equal(1033, m.CurveDataSet.CurveSetType);
             Assert.Equal("Crawl", m.CurveDataSet.CurveDataTables[3].Name);
-            m.Disconnect();
         }
 
         [Fact]
@@ -110,7 +135,6 @@ namespace IxtaVio.Tests
             Assert.Equal((byte)'R', ee[0]);
             Assert.Equal(720, db.Length);
             Assert.Equal(1031, BitConverter.ToUInt16(db, 144));
-            m.Disconnect();
         }
 
         [Fact]
@@ -128,7 +152,6 @@ namespace IxtaVio.Tests
             File.Delete(path);
             Assert.All(ends, ea => Assert.True(ea.Result && ea.ActualBytesWritten == 300));
             Assert.Equal(2, ends.Count);
-            m.Disconnect();
         }
 
         [Fact]
@@ -154,7 +177,6 @@ namespace IxtaVio.Tests
             Assert.Equal(0, ee[15]);
             Assert.Equal(1031, BitConverter.ToUInt16(ee, 13 * 15 + 1));
             Assert.Equal(0, ee[13 * 15] & 1);
-            m.Disconnect();
         }
 
         [Fact]
@@ -183,7 +205,6 @@ namespace IxtaVio.Tests
                 Assert.Equal(point, log[k].DataPointUpperIndex);
             }
             Assert.Equal(2, log[51].Mode);
-            m.Disconnect();
         }
 
         [Fact]
@@ -230,7 +251,6 @@ namespace IxtaVio.Tests
             Assert.Equal(db, back);
             Assert.True(comm.EraseEEPROM());
             Assert.Equal(new byte[240], comm.ReadFullEEPROMFromModule());
-            comm.DisconnectFromDevice();
         }
     }
 }
