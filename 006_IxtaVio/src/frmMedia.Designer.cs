@@ -34,7 +34,7 @@ namespace IxtaVio
             this.lnkVideo.AutoEllipsis = true;
             this.lnkVideo.Location = new System.Drawing.Point(12, 36);
             this.lnkVideo.Name = "lnkVideo";
-            this.lnkVideo.Size = new System.Drawing.Size(430, 13);
+            this.lnkVideo.Size = new System.Drawing.Size(430, 20);
             this.lnkVideo.TabIndex = 1;
             this.lnkVideo.TabStop = true;
             this.lnkVideo.Text = "http://";

@@ -117,6 +117,17 @@ namespace IxtaVio.Tests
         }
 
         [Fact]
+        public void HelpMenuVideoShowsTheUrlFromTheServer()
+        {
+            using (var main = new frmRtmsMain())
+            {
+                typeof(frmRtmsMain).GetMethod("instructionalVideoToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                using (var media = System.Windows.Forms.Application.OpenForms.OfType<frmMedia>().Single())
+                    Assert.Equal(Proxy().GetReactVideoUrl(1), media.Controls["lnkVideo"].Text);
+            }
+        }
+
+        [Fact]
         public void ErrorReportReachesTheServerLog()
         {
             var us = Proxy();
