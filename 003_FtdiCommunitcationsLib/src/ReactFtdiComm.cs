@@ -1742,12 +1742,13 @@ namespace FtdiCommunitcationsLib
                 // save off rx timeout, restore at the end
                 UInt32 OldRxTimeout = this.mFtdiPort.RX_TimeOut;
 
-                //  set the rx timer to a lower number, only the frames waiting are read
+                //  set the rx timer to a lower number, only the frame waiting is read: one a call, so a module
+                //  that keeps sending never holds the caller here
                 this.mFtdiPort.SetTimeOuts(50, this.mFtdiPort.TX_TimeOut);
                 try
                 {
                     bytePayloadOut = this.ReadDataMessage(Cmd.DataLog);
-                    while (bytePayloadOut.Length != 0)
+                    if (bytePayloadOut.Length != 0)
                     {
                         // one event per log byte
                         foreach (byte bLogByte in bytePayloadOut)
@@ -1757,7 +1758,6 @@ namespace FtdiCommunitcationsLib
                                 DataLogDataReceived(new ReactSharedObjects.ReactDatalogDataReceivedEventArgs(bLogByte));
                             }
                         }
-                        bytePayloadOut = this.ReadDataMessage(Cmd.DataLog);
                     }
                 }
                 finally

@@ -120,6 +120,8 @@ namespace IxtaVio
 
                 //  restore the menus and contrls
                 EnableDisableControlsForCurveReadFromModule(true);
+                // LoadDataSet set them while the strips were off, when every item reads as disabled
+                SetUserClickableControls(false);
             }
         }
 

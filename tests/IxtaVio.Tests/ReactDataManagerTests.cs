@@ -20,7 +20,7 @@ namespace IxtaVio.Tests
         {
             try
             {
-                mManager.Disconnect();
+                ReactModuleTests.Release(mManager);
             }
             catch (DllNotFoundException)
             {

@@ -26,19 +26,22 @@ namespace IxtaVio.Tests
             ThreadPool.SetMinThreads(64, 64);
         }
 
-        // Disconnects and stops the device poll of every manager the test made, so none takes the module of a
-        // later test
         public void Dispose()
         {
             foreach (object owner in mOwners)
-            {
-                object comm = owner is RtcDataManager ? Field(owner, "mReactComm") : owner;
-                ((ReactFtdiComm)comm).DisconnectFromDevice();
-                ((SharpFTD2XX)Field(comm, "mFtdiPort")).PollForDeviceCount = false;
-            }
+                Release(owner);
         }
 
-        private static object Field(object o, string name)
+        // Disconnects a manager (or comm) and stops its device poll, so it takes no module of a later test; every
+        // test class that makes an RtcDataManager calls it when done
+        internal static void Release(object owner)
+        {
+            object comm = owner is RtcDataManager ? Field(owner, "mReactComm") : owner;
+            ((ReactFtdiComm)comm).DisconnectFromDevice();
+            ((SharpFTD2XX)Field(comm, "mFtdiPort")).PollForDeviceCount = false;
+        }
+
+        internal static object Field(object o, string name)
         {
             return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
@@ -46,7 +49,7 @@ namespace IxtaVio.Tests
         // Plugs a fresh module of the model in place of the attached one (the device count stays 1, so the
         // pollers of earlier managers see no change) and waits until the new one's first poll has connected or
         // given up. A poller started in the same second may take the module first: then plug in another.
-        private T Attach<T>(string model, Func<T> create, Action<T, ReactConnectionStatusChangedEventHandler, ReactConnectionStatusEventHandler> hook, out string outcome)
+        internal static T Attach<T>(List<object> owners, string model, Func<T> create, Action<T, ReactConnectionStatusChangedEventHandler, ReactConnectionStatusEventHandler> hook, out string outcome)
         {
             for (int attempt = 0; ; attempt++)
             {
@@ -54,7 +57,7 @@ namespace IxtaVio.Tests
                 string last = "none";
                 ManualResetEvent done = new ManualResetEvent(false);
                 T target = create();
-                mOwners.Add(target);
+                owners.Add(target);
                 hook(target, ea => { if (ea.IsConnected) { last = "connected"; done.Set(); } },
                     ea => { if (ea.StatusText.StartsWith("Could not") || ea.StatusText.StartsWith("Unable")) { last = ea.StatusText; done.Set(); } });
                 done.WaitOne(8000);
@@ -65,7 +68,7 @@ namespace IxtaVio.Tests
 
         private RtcDataManager Connect(out string outcome, string model = "react")
         {
-            return Attach(model, () => new RtcDataManager(), (m, c, s) => { m.ConnectionChanged += c; m.DeviceConnectionStatus += s; }, out outcome);
+            return Attach(mOwners, model, () => new RtcDataManager(), (m, c, s) => { m.ConnectionChanged += c; m.DeviceConnectionStatus += s; }, out outcome);
         }
 
         private RtcDataManager Connect()
@@ -239,7 +242,7 @@ namespace IxtaVio.Tests
         public void UnwrappedCallsWriteTheWholeDatabaseAndClearMapGains()
         {
             string outcome;
-            ReactFtdiComm comm = Attach("react", () => new ReactFtdiComm(), (c, h, s) => { c.ConnectionChanged += h; c.DeviceConnectionStatus += s; }, out outcome);
+            ReactFtdiComm comm = Attach(mOwners, "react", () => new ReactFtdiComm(), (c, h, s) => { c.ConnectionChanged += h; c.DeviceConnectionStatus += s; }, out outcome);
             Assert.Equal("connected", outcome);
             byte[] db = new byte[720];
             for (int i = 0; i < db.Length; i++) db[i] = (byte)(i * 7 + 1);
