@@ -1006,7 +1006,7 @@ namespace IxtaVio
                     if (lDlgResult == DialogResult.OK)
                     {
                         // A false return from OpenDataCurveFromFile means the import failed; on
-                        // success only the graph is redrawn.
+                        // success the graph is redrawn and the set is marked as changed.
                         if (!this.mRtcManager.OpenDataCurveFromFile(lOfd.FileName))
                         {
                             MessageBox.Show(this, "An error occurred importing the curve file into the curve set.", "Error Importing Curve From File", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1014,6 +1014,9 @@ namespace IxtaVio
                         else
                         {
                             ShowActiveCurveOnGraph();
+                            mDataSetChanged = true;
+                            if (!this.Text.EndsWith("*"))
+                                this.Text = this.Text + "*";
                         }
                     }
                 }

@@ -352,11 +352,15 @@ namespace IxtaVio
         {
             // The log path is a Logs folder beside the executable. If the file is absent the click
             // does nothing; otherwise the shell opens it with the default program for .txt files.
-            string logFile = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\Logs\error_log.txt";
+            string logFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "Logs", "error_log.txt");
 
             if (System.IO.File.Exists(logFile))
             {
-                System.Diagnostics.Process.Start(logFile);
+                // Mono starts only executables here, so on Unix the desktop's opener is asked.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + logFile + "\"");
+                else
+                    System.Diagnostics.Process.Start(logFile);
             }
         }
 

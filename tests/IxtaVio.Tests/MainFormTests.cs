@@ -29,9 +29,10 @@ namespace IxtaVio.Tests
         public void Dispose()
         {
             Settings.Default.ShowModeGainsOnGraph = false;
+            Settings.Default.AdvancedModeIsOn = false;
             try
             {
-                mManager.Disconnect();
+                ReactModuleTests.Release(mManager);
             }
             catch (DllNotFoundException)
             {
@@ -169,6 +170,30 @@ namespace IxtaVio.Tests
             Assert.Equal((int)Row(3)["X_Input"], (int)Row(3)["Y_Output"]);
             Assert.Equal(0, (int)Row(3)["Output_Delta"]);
             Assert.Equal(Row(3)["Y_Output"], (int)Get<Series>("mActiveSeries").Points[3].YValues[0]);
+        }
+
+        [Fact]
+        public void ViewCurveRowOverlaysAnotherCurveOfTheSetAndHidesItAgain()
+        {
+            RtcDataTable other = mManager.CurveDataSet.CurveDataTables[1];
+            other.Table.Rows[10]["Y_Output"] = 3;
+            Settings.Default.AdvancedModeIsOn = true;
+            RtcDataManager manager = mManager;
+            Get<ucReactCurveSetPropertyGrid>("pgcCurveSetInfo").SetRtcDataManager(ref manager);
+            Chart chart = Get<Chart>("chrtTuneCurve");
+
+            EditGridRow("ShowCurve_1_OnGraph", true);
+
+            Series overlay = chart.Series[11];
+            Assert.Equal(other.Name, overlay.Name);
+            Assert.True(overlay.Enabled);
+            Assert.Equal(other.Table.Rows.Count, overlay.Points.Count);
+            Assert.Equal(3, overlay.Points[10].YValues[0]);
+
+            EditGridRow("ShowCurve_1_OnGraph", false);
+
+            Assert.False(overlay.Enabled);
+            Assert.Empty(overlay.Points);
         }
     }
 }
