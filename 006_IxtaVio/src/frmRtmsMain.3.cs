@@ -572,8 +572,8 @@ namespace IxtaVio
                     this.ssReatModuleStatus.Visible = false;
                     if (ea.IsConnected)
                     {
-                        // Only the react connection mode fills the device panel and may auto-read
-                        // curves; other modes connect without changing the panel.
+                        // Only the module's full connect (reported as the Bootloader mode) fills the
+                        // device panel and may auto-read curves; other modes connect without changing the panel.
                         if (ea.ConnectionMode == ReactSharedObjects.ConnectionModes.Bootloader)
                         {
                             SetDeviceInfoGroupBoxControlsForConnected();
