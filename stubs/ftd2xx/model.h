@@ -40,6 +40,7 @@ struct stub_dev
 /* Called by models (the driver lock is held while a model callback runs) */
 void stub_reply(stub_dev *d, const uint8_t *buf, size_t n);  /* queue bytes for the host's FT_Read */
 uint64_t stub_now_ms(void);
+void react_send_frame(stub_dev *d, uint8_t cmd, const uint8_t *payload, size_t n);  /* A0 C9 LL CMD payload CS (react.c) */
 
 /* The device models */
 extern const stub_model react_model, react_silent_model, react_badkey_model;

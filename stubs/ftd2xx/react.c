@@ -54,7 +54,8 @@ typedef struct
     unsigned rnd;
 } react;
 
-static void send_frame(stub_dev *d, uint8_t cmd, const uint8_t *payload, size_t n)
+/* Queues the frame A0 C9 LL CMD payload CS; the tester box (testerbox.c) speaks the same framing */
+void react_send_frame(stub_dev *d, uint8_t cmd, const uint8_t *payload, size_t n)
 {
     uint8_t f[4 + 255 + 1];
     unsigned sum = 0;
@@ -103,7 +104,7 @@ static void handle_frame(stub_dev *d, react *r, uint8_t cmd, const uint8_t *p, s
     switch (cmd)
     {
     case CMD_PING:
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     case CMD_LINK_START:
         memset(out, 0, sizeof out);
@@ -114,20 +115,20 @@ static void handle_frame(stub_dev *d, react *r, uint8_t cmd, const uint8_t *p, s
         out[6] = HARDWARE_ID >> 8;
         memcpy(out + 7, r->eeprom[0], EEPROM_RECORD_SIZE);
         len = strnlen((const char *)out + 7, EEPROM_RECORD_SIZE);
-        send_frame(d, cmd, out, 7 + len + 1);                    /* serial number and its NUL */
+        react_send_frame(d, cmd, out, 7 + len + 1);                    /* serial number and its NUL */
         return;
     case CMD_SEED:
         r->seed[0] = (uint8_t)rand_r(&r->rnd);
         r->seed[1] = (uint8_t)rand_r(&r->rnd);
         r->seed[2] = (uint8_t)rand_r(&r->rnd);
-        send_frame(d, cmd, r->seed, 3);
+        react_send_frame(d, cmd, r->seed, 3);
         return;
     case CMD_KEY:
         r->unlocked = !r->badkey && n == 3
             && p[0] == (uint8_t)(r->seed[0] * r->seed[2] + r->seed[1])
             && p[1] == (uint8_t)((r->seed[0] >> 2) | (r->seed[1] << 6))
             && p[2] == (uint8_t)(0xA5 ^ r->seed[2]);
-        if (r->unlocked) send_frame(d, cmd, NULL, 0);
+        if (r->unlocked) react_send_frame(d, cmd, NULL, 0);
         return;
     }
     if (!r->unlocked) return;
@@ -138,38 +139,38 @@ static void handle_frame(stub_dev *d, react *r, uint8_t cmd, const uint8_t *p, s
         addr = u32(p);
         len = (size_t)(p[4] | p[5] << 8);
         if (len == 0 || len > 128 || addr > DB_SIZE || len > DB_SIZE - addr) return;
-        send_frame(d, cmd, r->db + addr, len);
+        react_send_frame(d, cmd, r->db + addr, len);
         return;
     case CMD_WRITE_PARAMETERS:
         if (n < 4) return;
         addr = u32(p);
         if (addr > DB_SIZE || n - 4 > DB_SIZE - addr) return;
         memcpy(r->db + addr, p + 4, n - 4);
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     case CMD_ERASE_EEPROM:
         memset(r->eeprom, 0, sizeof r->eeprom);
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     case CMD_READ_EEPROM:
         if (n != 1 || p[0] < 1 || p[0] > EEPROM_RECORDS) return;
-        send_frame(d, cmd, r->eeprom[p[0] - 1], EEPROM_RECORD_SIZE);
+        react_send_frame(d, cmd, r->eeprom[p[0] - 1], EEPROM_RECORD_SIZE);
         return;
     case CMD_WRITE_EEPROM:
         if (n != 1 + EEPROM_RECORD_SIZE || p[0] < 1 || p[0] > EEPROM_RECORDS) return;
         memcpy(r->eeprom[p[0] - 1], p + 1, EEPROM_RECORD_SIZE);
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     case CMD_ERASE_PROGRAM:
         memset(r->program, 0, PROGRAM_SIZE);
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     case CMD_WRITE_PROGRAM:
         if (n < 4) return;
         addr = u32(p);
         if (addr > PROGRAM_SIZE || n - 4 > PROGRAM_SIZE - addr) return;
         memcpy(r->program + addr, p + 4, n - 4);
-        send_frame(d, cmd, NULL, 0);
+        react_send_frame(d, cmd, NULL, 0);
         return;
     }
 }
@@ -264,7 +265,7 @@ static void react_poll(stub_dev *d, uint64_t now)
         }
     }
     r->last_log_ms = now;
-    send_frame(d, CMD_DATA_LOG, log, n);
+    react_send_frame(d, CMD_DATA_LOG, log, n);
 }
 
 const stub_model react_model = { "react", 6, "REACT Module", react_init, react_write, react_lines, react_poll };

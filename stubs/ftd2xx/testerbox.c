@@ -26,22 +26,6 @@ typedef struct
     int rts;
 } testerbox;
 
-static void send_frame(stub_dev *d, uint8_t cmd, const uint8_t *payload, size_t n)
-{
-    uint8_t f[4 + 8 + 1];
-    unsigned sum = 0;
-    size_t i;
-
-    f[0] = 0xA0;
-    f[1] = 0xC9;
-    f[2] = (uint8_t)n;
-    f[3] = cmd;
-    if (n) memcpy(f + 4, payload, n);
-    for (i = 0; i < 4 + n; i++) sum += f[i];
-    f[4 + n] = (uint8_t)(0u - sum);
-    stub_reply(d, f, 5 + n);
-}
-
 static void testerbox_init(stub_dev *d)
 {
     d->state = calloc(1, sizeof(testerbox));
@@ -71,7 +55,7 @@ static void testerbox_write(stub_dev *d, const uint8_t *buf, uint32_t n)
         if ((sum & 0xFF) != 0) continue;
         if (t->in[3] == 0x01)
         {
-            send_frame(d, 0x81, NULL, 0);
+            react_send_frame(d, 0x81, NULL, 0);
         }
         else if (t->in[3] == 0x05 && !t->testing)
         {
@@ -93,7 +77,7 @@ static void testerbox_poll(stub_dev *d, uint64_t now_ms)
     t->next_ms = now_ms + TEST_MS;
     if (--t->testing)
     {
-        send_frame(d, 0x05, &wait, 1);
+        react_send_frame(d, 0x05, &wait, 1);
         return;
     }
     t->runs++;
@@ -102,7 +86,7 @@ static void testerbox_poll(stub_dev *d, uint64_t now_ms)
     result[2] = 0x45;
     result[3] = (uint8_t)t->runs;
     result[4] = (uint8_t)(t->runs >> 8);
-    send_frame(d, 0x05, result, 5);
+    react_send_frame(d, 0x05, result, 5);
 }
 
 static void testerbox_lines(stub_dev *d, int rts, int dtr)
