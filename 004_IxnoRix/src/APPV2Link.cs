@@ -192,7 +192,7 @@ namespace IxnoRix
                     if (lTransmitAckdMessage((uint)LinkTimeouts.VeryShort, null, 0, null, 0, 0)) lConnected = true;
                 }
                 while (!lAbortFlag && !lConnected &&
-                    (starttime > (uint)(Environment.TickCount - (int)timeout)) &&
+                    (((uint)Environment.TickCount - starttime) < timeout) &&
                     (lCommPort.LastError != HTError.HTERR_DRVR_DEV_DISCONNECT));
 
                 if (lConnected)
@@ -607,7 +607,7 @@ namespace IxnoRix
 
                         if (((uint)lLastError != (uint)LinkError.None) &&
                             (lCommPort.LastError != HTError.HTERR_DRVR_DEV_DISCONNECT) &&
-                            (endtime < (uint)(Environment.TickCount - (int)timeout)))
+                            (((uint)Environment.TickCount - endtime) > timeout))
                         {
                             lLastError = HTError.HTERR_TIMEOUT;
                         }

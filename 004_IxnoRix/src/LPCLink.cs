@@ -1066,7 +1066,7 @@ namespace IxnoRix
                 }
                 while (syncsize < 2 && !lAbortFlag &&
                        lCommPort.LastError != HTError.HTERR_DRVR_DEV_DISCONNECT &&
-                       (timeout > (uint)(Environment.TickCount - waittime)));
+                       (((uint)Environment.TickCount - timeout) < waittime));
                 if (syncsize == 2)
                 {
                     // Five bytes: the 2-byte echoed checksum, 1 data byte, then the 2-byte check
@@ -1514,7 +1514,7 @@ namespace IxnoRix
             // port error, or when the overall time check fails.
             while ((lLastError == HTError.HTERR_TIMEOUT || lLastError == HTError.HTERR_NONE) &&
                    !tempchar.Equals('\n') && 
-                   (timeout > (uint)(Environment.TickCount - waittime)));
+                   (((uint)Environment.TickCount - timeout) < waittime));
             // A loop that ended with no newline and no error is reported as a timeout, so the
             // caller gets null.
             if (!tempchar.Equals('\n') && lLastError == HTError.HTERR_NONE)

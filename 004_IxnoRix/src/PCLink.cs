@@ -255,7 +255,7 @@ public class PCLink : DeviceLink
                                 }
                             }
                         }
-                    } while (lAbortFlag == false && lLinkEstablished == false && lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT && lLastError != HTError.HTERR_COMM_NOTBOUND && lLoopTicks > (uint)(System.Environment.TickCount - (int)PCLTimeouts.StartReset));
+                    } while (lAbortFlag == false && lLinkEstablished == false && lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT && lLastError != HTError.HTERR_COMM_NOTBOUND && ((uint)System.Environment.TickCount - lLoopTicks) < (uint)PCLTimeouts.StartReset);
 
                     if (lLinkEstablished == false)
                     {
@@ -345,7 +345,7 @@ public class PCLink : DeviceLink
                 }
                 else
                     lLastError = HTError.HTERR_INTERNAL;
-            } while (lAbortFlag == false && lLinkSecure == false && lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT && lLastError != HTError.HTERR_COMM_NOTBOUND && lStartTicks > (uint)(System.Environment.TickCount - (int)PCLTimeouts.StartReset));
+            } while (lAbortFlag == false && lLinkSecure == false && lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT && lLastError != HTError.HTERR_COMM_NOTBOUND && ((uint)System.Environment.TickCount - lStartTicks) < (uint)PCLTimeouts.StartReset);
         }
 
         if (lAbortFlag == true)
@@ -1381,7 +1381,7 @@ public class PCLink : DeviceLink
                     else if (lCommPort.LastError == HTError.HTERR_COMM_RS232_RECV)
                         lLastError = HTError.HTERR_COMM_RS232_RECV;
                 }
-                while (lAbortFlag == false && lLastError == HTError.HTERR_NONE && lCurrentState != ReceiveState.Syn2 && lStartTicks > (uint)(System.Environment.TickCount - (int)waittime));
+                while (lAbortFlag == false && lLastError == HTError.HTERR_NONE && lCurrentState != ReceiveState.Syn2 && ((uint)System.Environment.TickCount - lStartTicks) < waittime);
 
                 if (lCurrentState != ReceiveState.Syn2)
                 {
@@ -1457,7 +1457,7 @@ public class PCLink : DeviceLink
                 }
             }
         }
-        while (lAbortFlag == false && lLastError == HTError.HTERR_NONE && lOk == false && lStartTicks > (uint)(System.Environment.TickCount - (int)waittime));
+        while (lAbortFlag == false && lLastError == HTError.HTERR_NONE && lOk == false && ((uint)System.Environment.TickCount - lStartTicks) < waittime);
 
         if (lAbortFlag == true || lCommPort.LastError == HTError.HTERR_ABORT)
             lLastError = HTError.HTERR_ABORT;
