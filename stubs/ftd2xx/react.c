@@ -5,7 +5,9 @@
  * from its own memory: EEPROM (16 records of 15 bytes), the 720-byte parameter database with the curve set
  * at 128..719, program memory (475136 bytes). What is written is what is read back. Memory starts zeroed,
  * except the module's serial number (EEPROM record 1, the FTDI serial) and personality 1031 (EEPROM record
- * 0x0E bytes 1..2 and the curve-set type at database 144), so that a fresh module decodes.
+ * 0x0E bytes 1..2 and the curve-set type at database 144), so that a fresh module decodes. It reports the
+ * application version of the firmware in its program memory: the word (minor, major) at 0x7E, where the
+ * stand-in's image stubs/UpdateServer/data/react/firmware.bin carries its 2.010; 2.007 while that is blank.
  * It answers at 19200 baud only. Memory commands need the key of the seed/key exchange; a wrong key gets no
  * answer. An RTS pulse (high, then low) resets it: the memory stays, and if the data-log bit (record 0x0E
  * byte 0 bit 1) is set and the host stays quiet for a second after the reset, the module runs its logger
@@ -23,9 +25,10 @@
 #define CURVE_SET 128
 #define PERSONALITY_RECORD 0x0E
 
-/* what the module reports on LinkStart: protocol version, application version 2.007, board id */
+/* what the module reports on LinkStart: protocol version, application version (blank: 2.007), board id */
 #define PCL_VERSION 1
 #define APP_VERSION 0x0207
+#define APP_VERSION_AT 0x7E
 #define HARDWARE_ID 0x0001
 
 enum
@@ -109,8 +112,13 @@ static void handle_frame(stub_dev *d, react *r, uint8_t cmd, const uint8_t *p, s
     case CMD_LINK_START:
         memset(out, 0, sizeof out);
         out[0] = PCL_VERSION;
-        out[3] = APP_VERSION & 0xFF;
-        out[4] = APP_VERSION >> 8;
+        out[3] = r->program[APP_VERSION_AT];
+        out[4] = r->program[APP_VERSION_AT + 1];
+        if (!out[3] && !out[4])
+        {
+            out[3] = APP_VERSION & 0xFF;
+            out[4] = APP_VERSION >> 8;
+        }
         out[5] = HARDWARE_ID & 0xFF;
         out[6] = HARDWARE_ID >> 8;
         memcpy(out + 7, r->eeprom[0], EEPROM_RECORD_SIZE);

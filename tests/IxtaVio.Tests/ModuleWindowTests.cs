@@ -34,30 +34,36 @@ namespace IxtaVio.Tests
             return (T)ReactModuleTests.Field(mForm, name);
         }
 
-        private static void Pump(Func<bool> done)
+        internal static void Pump(Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < 15000)
                 Application.DoEvents();
         }
 
-        // the module attached while the window runs: the window's manager connects by itself
         private RtcDataManager ConnectWindow()
+        {
+            return ConnectWindow(mForm, mOwners);
+        }
+
+        // the module attached while the window runs: the window's manager connects by itself
+        internal static RtcDataManager ConnectWindow(frmRtmsMain form, List<object> owners)
         {
             string outcome;
             Settings.Default.AutoCheckForUpdatesWhenModuleIsConnected = false;
             // with a handle the manager's events reach this thread through Invoke, as in the program
-            Assert.NotEqual(IntPtr.Zero, mForm.Handle);
-            typeof(frmRtmsMain).GetMethod("InializeChart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, null);
-            RtcDataManager m = ReactModuleTests.Attach(mOwners, "react", () => new RtcDataManager(), (r, c, s) =>
+            Assert.NotEqual(IntPtr.Zero, form.Handle);
+            typeof(frmRtmsMain).GetMethod("InializeChart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            RtcDataManager m = ReactModuleTests.Attach(owners, "react", () => new RtcDataManager(), (r, c, s) =>
             {
-                typeof(frmRtmsMain).GetField("mRtcManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mForm, r);
+                typeof(frmRtmsMain).GetField("mRtcManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, r);
                 r.ConnectionChanged += c;
                 r.DeviceConnectionStatus += s;
-                r.ConnectionChanged += (ReactConnectionStatusChangedEventHandler)Delegate.CreateDelegate(typeof(ReactConnectionStatusChangedEventHandler), mForm, "mRtcManager_ConnectionChanged");
+                r.ConnectionChanged += (ReactConnectionStatusChangedEventHandler)Delegate.CreateDelegate(typeof(ReactConnectionStatusChangedEventHandler), form, "mRtcManager_ConnectionChanged");
             }, out outcome);
             Assert.Equal("connected", outcome);
-            Pump(() => Get<Label>("lblSerialNumber").Text.EndsWith(m.ConnectedDeviceInfo.SerialNumber));
+            Label serial = (Label)ReactModuleTests.Field(form, "lblSerialNumber");
+            Pump(() => serial.Text.EndsWith(m.ConnectedDeviceInfo.SerialNumber));
             return m;
         }
 

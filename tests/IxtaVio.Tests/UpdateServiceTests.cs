@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using IxtaVio.PrirovikPcApplicationUpdateWebService;
+using System.Windows.Forms;
+using FtdiCommunitcationsLib;
 using IxtaVio.TunerUpdate1;
 using ReactDataManager;
 using Xunit;
@@ -12,13 +14,16 @@ using Xunit;
 namespace IxtaVio.Tests
 {
     /// <summary>
-    /// The program's update web-service calls, through its proxies, against the update stand-in
-    /// (stubs/UpdateServer) started here on a copy of its data folder and a free port, the Settings URLs pointing at it
+    /// The main window's update jobs against the update stand-in (stubs/UpdateServer) started here on a copy of its
+    /// data folder and a free port, the Settings URLs pointing at it (needs a display: xvfb-run)
     /// </summary>
+    [Collection("REACT module")]
     public class UpdateServiceTests : IDisposable
     {
         private readonly string mFolder = Path.Combine(Path.GetTempPath(), "updsrv-" + Guid.NewGuid().ToString("N"));
         private readonly UpdateServer.Server mServer;
+        private readonly List<object> mOwners = new List<object>();
+        private readonly frmRtmsMain mForm = new frmRtmsMain();
 
         public UpdateServiceTests()
         {
@@ -41,8 +46,34 @@ namespace IxtaVio.Tests
 
         public void Dispose()
         {
+            foreach (object owner in mOwners)
+                ReactModuleTests.Release(owner);
+            Properties.Settings.Default.AutoCheckForUpdatesWhenModuleIsConnected = true;
+            Properties.Settings.Default.DefaultCurveSetFilePath = "";
+            mForm.Dispose();
             mServer.Stop();
             Directory.Delete(mFolder, true);
+        }
+
+        private object Call(string name, params object[] args)
+        {
+            return typeof(frmRtmsMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, args);
+        }
+
+        // Runs a job of the window, answering each dialog that it waits on with the dialog's default button, as a
+        // user who presses Enter
+        private object Answered(string name, params object[] args)
+        {
+            using (var timer = new Timer { Interval = 250 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.AcceptButton != null).ToArray())
+                        dialog.AcceptButton.PerformClick();
+                };
+                timer.Start();
+                return Call(name, args);
+            }
         }
 
         // as frmRtmsMain.EnableProxy and the callers set it up
@@ -54,66 +85,60 @@ namespace IxtaVio.Tests
         }
 
         [Fact]
-        public void ApplicationUpdateCheckOffersANewerVersionAndServesItsFiles()
+        public void ModuleUpdateWritesFirmwareAndTuneAndIsNotOfferedAgain()
         {
-            var program = typeof(frmRtmsMain).Assembly;
-            var version = program.GetCustomAttribute<AssemblyFileVersionAttribute>().Version;
-            var guid = program.GetCustomAttribute<System.Runtime.InteropServices.GuidAttribute>().Value;
-            var ui = new PcApplicationUpdate().GetApplicationUpdateInformation(guid, version, new ApplicationUpdateInformation());
-            Assert.False(ui.UpdateAvailable || ui.MustUpdate);
+            RtcDataManager m = ModuleWindowTests.ConnectWindow(mForm, mOwners);
+            Assert.Equal("2.007", m.ConnectedDeviceInfo.AppVersionString);
+            Assert.True((bool)Call("GetQuicklReactUpdateStatus"));
+
+            Answered("UpdateModule");
+            Assert.Contains("Successfully updated REACT!", ((TextBox)ReactModuleTests.Field(mForm, "txtMainStatus")).Text);
+            Assert.Contains("success=true", File.ReadAllText(Path.Combine(mFolder, "update_results.log")));
+            Assert.True(m.ReadDataSetFromDevice());
+            Assert.Equal(((RtcDataSet)RtcTools.GetRtcObjectFromFile(Path.Combine(mFolder, "react", "stock_1031.rds"))).Name, m.CurveDataSet.Name);
+
+            // disconnected, then found again as the device poll finds it: it reports the firmware written to it
+            typeof(frmRtmsMain).GetMethod("btnDisconnect_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, new object[] { null, EventArgs.Empty });
+            var version = (Label)ReactModuleTests.Field(mForm, "lblVersion");
+            Assert.Equal("Version:", version.Text);
+            ((ReactFtdiComm)ReactModuleTests.Field(m, "mReactComm")).CheckForConnectedReactModule(0, 1);
+            Assert.Equal("Version: 2.010", version.Text);
+            Assert.False((bool)Call("GetQuicklReactUpdateStatus"));
+        }
+
+        [Fact]
+        public void StockCurveSetDownloadIsSavedAndOpened()
+        {
+            var m = new RtcDataManager();
+            mOwners.Add(m);
+            typeof(frmRtmsMain).GetField("mRtcManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mForm, m);
+            Call("InializeChart");
+            Properties.Settings.Default.DefaultCurveSetFilePath = mFolder;
+
+            Answered("towToolStripMenuItem_Click", null, EventArgs.Empty);
+
+            Assert.True(File.Exists(Path.Combine(mFolder, "Tow_Prirovik_Stock.rds")));
+            Assert.Equal(1032, m.CurveDataSet.CurveSetType);
+        }
+
+        [Fact]
+        public void ApplicationUpdateCheckDownloadsANewerVersionIntoTheUpdatesFolder()
+        {
+            var updates = Path.GetDirectoryName(Application.ExecutablePath) + "\\Updates";
+            var file = Path.Combine(updates, "RendaNexOptimizerUpdate.exe");
+            if (Directory.Exists(updates))
+                Directory.Delete(updates, true);
+            Call("frmRtmsMain_Load", mForm, EventArgs.Empty);
+            Answered("CheckForApplicationUpdates");
+            Assert.False((bool)ReactModuleTests.Field(mForm, "mUpdatingApplication"));
 
             var manifest = Path.Combine(mFolder, "manifest.txt");
-            File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("ApplicationVersion=" + version, "ApplicationVersion=99.0.0.0"));
-            ui = new PcApplicationUpdate().GetApplicationUpdateInformation(guid, version, new ApplicationUpdateInformation());
-            Assert.True(ui.UpdateAvailable);
-            Assert.Equal("99.0.0.0", ui.LatestVersion);
-            Assert.Equal(File.ReadAllBytes(Path.Combine(mFolder, "app", ui.Files[0])),
-                new WebClient().DownloadData(ui.UpdateFileWebUrl + "//" + ui.Files[0]));
-        }
+            File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("ApplicationVersion=" + ReactModuleTests.Field(mForm, "mMyVersion"), "ApplicationVersion=99.0.0.0"));
+            Answered("CheckForApplicationUpdates");
 
-        [Fact]
-        public void ModuleUpdateOffersFirmwareAndTuneUntilTheModuleHoldsThemAndTakesTheReports()
-        {
-            var us = Proxy();
-            Assert.True(us.GetQuickReactUpdateStatus("1234", "2.007"));
-            var device = new ReactDeviceInfoWeb { AppVersionString = "2.007", SerialNumber = "1234", RawPersonalityTypeValue = 1031, CurveDataBinary = new byte[720] };
-            var details = us.GetReactUpdateDetails(device);
-            Assert.True(details.SuccessFlag);
-            Assert.Equal("1234", details.Device.SerialNumber);
-            Assert.Equal(UpdateStatusMsgs.UpdateIsAvailable, details.UpdateService.ReactUpdateStatusMessage);
-            Assert.Equal(new[] { 1030, 1031 }, details.UpdateServiceFileInfo.Select(f => f.FileType));
-
-            // the module after the update: new firmware, the tune written as UpdateModule converts it
-            var tune = details.UpdateServiceFileInfo[1].File;
-            var set = (RtcDataSet)RtcTools.GetRtcObjectFromFile(ref tune);
-            ReactCommTools.ConvertRtcDataSetToByteArray(ref set).CopyTo(device.CurveDataBinary, 128);
-            device.AppVersionString = details.UpdateService.CurrentSwPlatformVersionFull;
-            details = us.GetReactUpdateDetails(device);
-            Assert.Equal(UpdateStatusMsgs.CantUpdateDeviceIsCurrent, details.UpdateService.ReactUpdateStatusMessage);
-            Assert.Empty(details.UpdateServiceFileInfo);
-            Assert.False(us.GetQuickReactUpdateStatus("1234", device.AppVersionString));
-
-            us.InsertReactUpdateResults(true, 0);
-            us.WriteUpdateSessionRecord("End of entry", 1234, new byte[0]);
-            Assert.Contains("success=true", File.ReadAllText(Path.Combine(mFolder, "update_results.log")));
-            Assert.Contains("End of entry", File.ReadAllText(Path.Combine(mFolder, "update_sessions.log")));
-        }
-
-        [Fact]
-        public void StockTuneDownloadGivesTheCurveSetOfThatPersonality()
-        {
-            var us = Proxy();
-            Assert.True(us.PingWebServer());
-            var path = Path.Combine(mFolder, "Tow_Prirovik_Stock.rds");
-            File.WriteAllBytes(path, us.GetReactStockTuneFile(1032));
-            Assert.Equal(1032, ((RtcDataSet)RtcTools.GetRtcObjectFromFile(path)).CurveSetType);
-            Assert.Null(us.GetReactStockTuneFile(1040));
-        }
-
-        [Fact]
-        public void VideoUrlPointsAtThePageTheServerServes()
-        {
-            Assert.Contains("<html>", new WebClient().DownloadString(Proxy().GetReactVideoUrl(1)));
+            Assert.True((bool)ReactModuleTests.Field(mForm, "mUpdatingApplication"));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(mFolder, "app", "RendaNexOptimizerUpdate.exe")), File.ReadAllBytes(file));
+            Directory.Delete(updates, true);
         }
 
         [Fact]
@@ -130,14 +155,12 @@ namespace IxtaVio.Tests
         [Fact]
         public void ErrorReportReachesTheServerLog()
         {
-            var us = Proxy();
-            var details = new ReactTunningOptPcSoftwareErrorDetails { MethodName = "UpdateModule", ExceptionText = "ExMsg: <none>", WebSvcUrl = us.Url };
-            details.WebSvcVersion = us.GetHtDaoVersion();
-            us.ReportRendaNexOptException(details);
+            Answered("HandleException", new InvalidOperationException("No module"), "UpdateModule", "");
+
             var log = File.ReadAllText(Path.Combine(mFolder, "exceptions.log"));
             Assert.Contains("MethodName: UpdateModule", log);
-            Assert.Contains("ExceptionText: ExMsg: <none>", log);
-            Assert.Contains("WebSvcVersion: " + details.WebSvcVersion, log);
+            Assert.Contains("ExceptionText: ExMsg: No module", log);
+            Assert.Contains("WebSvcVersion: " + Proxy().GetHtDaoVersion(), log);
         }
     }
 }
