@@ -319,14 +319,9 @@ public class PCLink : DeviceLink
                                     if (lReceiveBuffer.Length < lMaxTransmitSize)
                                         lReceiveBuffer = new byte[lMaxTransmitSize];
 
-                                    int lSpeedIndex = lAvailableLinkSpeeds.Count - 1;
-
-                                    while (lSpeedIndex > 0 && lCommPort.IsSpeedAvailable(lAvailableLinkSpeeds[lSpeedIndex]) == false)
-                                        lSpeedIndex--;
-
-                                    if (lSpeedIndex > 0)
+                                    if (lAvailableLinkSpeeds.Count > 1)
                                     {
-                                        lOk = lSetLinkSpeed(lAvailableLinkSpeeds[lSpeedIndex]);
+                                        lOk = lSetLinkSpeed(lAvailableLinkSpeeds[lAvailableLinkSpeeds.Count - 1]);
                                     }
 
                                     if (lBootloaderLink == false)

@@ -300,7 +300,7 @@ namespace ReactDataManager
             }
             catch (Exception ex)
             {
-                DataOut = null;
+                CurveDataSet = null;
                 throw ex;
             }
             return retVal;

@@ -18,7 +18,6 @@ namespace IxtaVio
             this.components = new System.ComponentModel.Container();
             this.lblStatus = new System.Windows.Forms.Label();
             this.lbDataLog = new System.Windows.Forms.ListBox();
-            this.btnClear = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             this.tmrPoll = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
@@ -41,23 +40,13 @@ namespace IxtaVio
             this.lbDataLog.Size = new System.Drawing.Size(410, 300);
             this.lbDataLog.TabIndex = 1;
             // 
-            // btnClear
-            // 
-            this.btnClear.Location = new System.Drawing.Point(266, 340);
-            this.btnClear.Name = "btnClear";
-            this.btnClear.Size = new System.Drawing.Size(75, 23);
-            this.btnClear.TabIndex = 2;
-            this.btnClear.Text = "Clear";
-            this.btnClear.UseVisualStyleBackColor = true;
-            this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
-            // 
             // btnClose
             // 
             this.btnClose.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnClose.Location = new System.Drawing.Point(347, 340);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(75, 23);
-            this.btnClose.TabIndex = 3;
+            this.btnClose.TabIndex = 2;
             this.btnClose.Text = "Close";
             this.btnClose.UseVisualStyleBackColor = true;
             // 
@@ -73,7 +62,6 @@ namespace IxtaVio
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(434, 375);
             this.Controls.Add(this.btnClose);
-            this.Controls.Add(this.btnClear);
             this.Controls.Add(this.lbDataLog);
             this.Controls.Add(this.lblStatus);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -92,7 +80,6 @@ namespace IxtaVio
 
         private System.Windows.Forms.Label lblStatus;
         private System.Windows.Forms.ListBox lbDataLog;
-        private System.Windows.Forms.Button btnClear;
         private System.Windows.Forms.Button btnClose;
         private System.Windows.Forms.Timer tmrPoll;
     }

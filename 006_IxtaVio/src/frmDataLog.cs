@@ -101,11 +101,6 @@ namespace IxtaVio
             return true;
         }
 
-        private void btnClear_Click(object sender, EventArgs e)
-        {
-            lbDataLog.Items.Clear();
-        }
-
         private void frmDataLog_FormClosing(object sender, FormClosingEventArgs e)
         {
             tmrPoll.Stop();

@@ -1,6 +1,6 @@
 /*
- * Curve selector for the view-only comparison curves: raises CurveSelectionChanged with the curve
- * table index (0-3) and whether that curve is now selected.
+ * Curve selector for the view-only comparison curves: CruveSelectionEventArgs, which the main
+ * window's handlers take, carries the curve table index (0-3) and whether that curve is selected.
  */
 using System;
 using System.Windows.Forms;
@@ -23,8 +23,5 @@ namespace IxtaVio
             public int SelectedCurveTableIndex { get { return mSelectedCurveTableIndex; } }
             public bool IsSelected { get { return mIsSelected; } }
         }
-
-        public delegate void CurveSelectionChangedEventHandler(object sender, CruveSelectionEventArgs ea);
-        public event CurveSelectionChangedEventHandler CurveSelectionChanged;
     }
 }

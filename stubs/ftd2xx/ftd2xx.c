@@ -1,8 +1,8 @@
 /*
  * Stand-in for the FTDI D2XX USB driver (FTD2XX.dll, here libFTD2XX.so) with the devices attached to it.
  *
- * Exports the FT_* functions that 001_FTD2XXNet declares (FTD2XX_NET.DLLImport.cs), with the C types of those
- * DllImports. The attached devices come from the environment variable FTD2XX_STUB_DEVICES, a comma list of
+ * Exports the FT_* functions that 001_FTD2XXNet calls (declared in FTD2XX_NET.DLLImport.cs), with the C types of
+ * those DllImports. The attached devices come from the environment variable FTD2XX_STUB_DEVICES, a comma list of
  * model[:serial] (default: "react"), re-read whenever the device list is built, so a device can be plugged
  * in or pulled out while the host runs. Each device hands the bytes written to it to its model (the table
  * below; one C file a model), which queues its replies for FT_Read.
@@ -31,7 +31,7 @@
 #define MAX_DEVICES 128
 #define MAX_HANDLES 32
 
-/* the models the stand-in knows; later models add their entry here */
+/* the models the stand-in knows, by the names that FTD2XX_STUB_DEVICES uses */
 static const stub_model *models[] =
 {
     &react_model, &react_silent_model, &react_badkey_model,
@@ -458,11 +458,5 @@ uint32_t FT_Rescan(void)
     lock();
     refresh_devices();
     unlock();
-    return FT_OK;
-}
-
-uint32_t FT_Reload(uint16_t wVid, uint16_t wPid)
-{
-    (void)wVid; (void)wPid;
     return FT_OK;
 }

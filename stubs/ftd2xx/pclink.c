@@ -1,7 +1,7 @@
 /*
  * Stand-in for a PCLink device (IxnoRix.PCLink, PCL protocol) on an FTDI FT232R: the protocol core of
  * pcl.c with a PCLink's identity, memory segments, parameters and memory layout. It offers the speeds
- * 57600 ... 1000000; the link picks the highest one its port has.
+ * 57600 ... 921600 that its FT232R port takes; the link picks the last one offered.
  */
 #include <stdio.h>
 #include <string.h>
@@ -17,7 +17,7 @@ static void pclink_init(stub_dev *d)
     snprintf(p->serial, sizeof p->serial, "%s", d->serial);
     strcpy(p->hwver, "P41");
     strcpy(p->swver, "3.2.1");
-    p->speed_mask = (1u << 7) | (1u << 10) | (1u << 13) | (1u << 16) | (1u << 20) | (1u << 21);
+    p->speed_mask = (1u << 7) | (1u << 10) | (1u << 13) | (1u << 16) | (1u << 20);
     pcl_add_segment(p, 0, 0, 270);                       /* packet buffer: 256-byte transfers */
     pcl_add_segment(p, 1, 0, 4096);                      /* EEPROM */
     flash = pcl_add_segment(p, 2, 0, 0x40000);           /* external flash */

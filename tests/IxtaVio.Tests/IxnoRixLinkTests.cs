@@ -52,7 +52,7 @@ namespace IxtaVio.Tests
             Assert.Equal("PCL-2368", link.PartID);
             Assert.Equal("IXPCL", link.SerialNumber);
             Assert.Equal("P41", link.HardwareVersion);
-            Assert.Equal(921600u, port.PortSpeed);              // highest speed device and port share
+            Assert.Equal(921600u, port.PortSpeed);              // the last speed the device offers
             Assert.Equal(256u, link.MaxTransmitSize);
             Assert.Equal(4, link.GetMemorySegments().Length);
             Assert.Equal(0x40000u, link.GetSegmentLength(link.FindSegmentNumberForMemoryType(PCLink.MemoryTypes.FlashExternal)));

@@ -163,10 +163,12 @@ namespace IxtaVio.Tests
         {
             Row(3)["Y_Output"] = 1;
             Row(3)["Output_Delta"] = 1 - (int)Row(3)["X_Output"];
+            DataTable bound = mManager.SelectedCurveDataTable.Table;
             LinkLabel link = (LinkLabel)mForm.Controls["lnkResetCurveToStock"];
 
             Call(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(null));
 
+            Assert.Same(bound, mManager.SelectedCurveDataTable.Table);
             Assert.Equal((int)Row(3)["X_Input"], (int)Row(3)["Y_Output"]);
             Assert.Equal(0, (int)Row(3)["Output_Delta"]);
             Assert.Equal(Row(3)["Y_Output"], (int)Get<Series>("mActiveSeries").Points[3].YValues[0]);

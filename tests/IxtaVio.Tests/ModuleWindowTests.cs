@@ -78,6 +78,8 @@ namespace IxtaVio.Tests
             Assert.Equal("Version: 2.007", Get<Label>("lblVersion").Text);
             Assert.Equal("Board ID: 1", Get<Label>("lblHardwareId").Text);
             Assert.Equal("Personality: REACT Performance", Get<Label>("lblPersonality").Text);
+            Assert.Equal(LedAutoOffSettings.AlwaysOn, m.ConnectedDeviceInfo.LedSetting);
+            Assert.Equal(OnOff.Off, m.ConnectedDeviceInfo.DataLogging);
             Assert.True(Get<GroupBox>("gbDeviceInfo").Enabled);
             Assert.Equal(4, Get<ListBox>("lbCurvesForEditing").Items.Count);
             // after the read the module commands stay enabled, the write too now that a set is loaded
@@ -114,8 +116,8 @@ namespace IxtaVio.Tests
             ListBox list = (ListBox)log.Controls["lbDataLog"];
 
             log.Show();
-            Pump(() => list.Items.Count >= 30);
-            string first = (string)list.Items[0], sixth = (string)list.Items[5];
+            Pump(() => list.Items.Count >= 52);
+            string first = (string)list.Items[0], sixth = (string)list.Items[5], second = (string)list.Items[51];
             log.Close();
 
             Assert.InRange(sw.ElapsedMilliseconds, 0, 15000);
@@ -124,6 +126,8 @@ namespace IxtaVio.Tests
             // inputs are 0, 3, 6, 9, 12 ...: 10 % falls on its fifth point
             Assert.EndsWith("Mode 1   Data Point 0   (0x00)", first);
             Assert.EndsWith("Mode 1   Data Point 4   (0x04)", sixth);
+            // 51 steps later the second sweep starts over the next curve (mode 2, the top bits of the byte)
+            Assert.EndsWith("Mode 2   Data Point 0   (0x40)", second);
         }
     }
 }

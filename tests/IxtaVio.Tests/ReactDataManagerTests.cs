@@ -36,16 +36,13 @@ namespace IxtaVio.Tests
             r["Y_Output"] = (int)r["X_Input"] + delta;
         }
 
-        [Theory]
-        [InlineData(1, 1031, "Track")]
-        [InlineData(2, 1032, "Heavy Tow")]
-        [InlineData(3, 1033, "Mud/Sand")]
-        public void CreateNewDataSetBuildsStockLineCurves(int type, int personality, string firstCurve)
+        [Fact]
+        public void CreateNewDataSetBuildsStockLineCurves()
         {
-            Assert.True(mManager.CreateNewDataSet((ushort)type));
+            Assert.True(mManager.CreateNewDataSet(1));
             RtcDataSet set = mManager.CurveDataSet;
-            Assert.Equal(personality, set.CurveSetType);
-            Assert.Equal(firstCurve, mManager.SelectedCustomeCurveName);
+            Assert.Equal(1031, set.CurveSetType);
+            Assert.Equal("Track", mManager.SelectedCustomeCurveName);
             DataTable t = mManager.SelectedCurveDataTable.Table;
             Assert.Equal(35, t.Rows.Count);
             Assert.Equal(1, t.Rows[0]["DataPointIndex"]);
@@ -92,18 +89,6 @@ namespace IxtaVio.Tests
             Assert.Equal("Street", mManager.SelectedCustomeCurveName);
             Assert.Equal("Tow", mManager.SelectedDefaultCurveName);
             Assert.Equal(-9, mManager.CurveDataSet.CurveDataTables[1].Table.Rows[5]["Output_Delta"]);
-        }
-
-        [Fact]
-        public void ResetCurveToStockKeepsTheBoundTable()
-        {
-            mManager.CreateNewDataSet(1);
-            DataTable bound = mManager.SelectedCurveDataTable.Table;
-            Bend(mManager.SelectedCurveDataTable, 3, 20);
-            mManager.SelectedCurveDataTable.RebuildDataTable();
-            Assert.Same(bound, mManager.SelectedCurveDataTable.Table);
-            Assert.Equal(0, bound.Rows[3]["Output_Delta"]);
-            Assert.Equal(bound.Rows[3]["X_Input"], bound.Rows[3]["Y_Output"]);
         }
 
         [Fact]

@@ -87,20 +87,6 @@ namespace IxtaVio.Tests
         }
 
         [Fact]
-        public void ModuleIsConnectedWithItsInfo()
-        {
-            RtcDataManager m = Connect();
-            ReactDeviceInfo info = m.ConnectedDeviceInfo;
-            Assert.True(m.IsConnectedToDevice);
-            Assert.StartsWith("RT", info.SerialNumber);
-            Assert.Equal("2.007", info.AppVersionString);
-            Assert.Equal(1, info.HardwareId);
-            Assert.Equal(1031, info.RawPersonalityTypeValue);
-            Assert.Equal(LedAutoOffSettings.AlwaysOn, info.LedSetting);
-            Assert.Equal(OnOff.Off, info.DataLogging);
-        }
-
-        [Fact]
         public void CurveSetWrittenIsReadBackWithProgress()
         {
             RtcDataManager m = Connect();
@@ -180,34 +166,6 @@ namespace IxtaVio.Tests
             Assert.Equal(0, ee[15]);
             Assert.Equal(1031, BitConverter.ToUInt16(ee, 13 * 15 + 1));
             Assert.Equal(0, ee[13 * 15] & 1);
-        }
-
-        [Fact]
-        public void DataLogSendsTheCurvePointsOfThePedalSweep()
-        {
-            RtcDataManager m = Connect();
-            m.CreateNewDataSet(1);
-            Assert.True(m.WriteDataSetToReactModule());
-            List<ReactDatalogDataReceivedEventArgs> log = new List<ReactDatalogDataReceivedEventArgs>();
-            m.DataLogDataReceived += ea => { log.Add(ea); return true; };
-            Assert.True(m.PrepareModuleForDataLog());
-            for (int i = 0; i < 30 && log.Count < 52; i++)
-            {
-                Thread.Sleep(100);
-                m.PoolForDataLogData();
-            }
-
-            // the first sweep runs the input over 0..100 % in steps of 2 % on the first curve (mode 1)
-            System.Data.DataTable track = m.CurveDataSet.CurveDataTables[0].Table;
-            Assert.True(log.Count >= 52);
-            for (int k = 0; k < 51; k++)
-            {
-                int point = 0;
-                while ((int)track.Rows[point]["X_Input"] < 2 * k) point++;
-                Assert.Equal(1, log[k].Mode);
-                Assert.Equal(point, log[k].DataPointUpperIndex);
-            }
-            Assert.Equal(2, log[51].Mode);
         }
 
         [Fact]

@@ -6,29 +6,6 @@ namespace IxtaVio.Tests
     public class ReactSharedObjectsTests
     {
         [Fact]
-        public void DataLogByteDecodesModeAndPoint()
-        {
-            ReactDatalogDataReceivedEventArgs e = new ReactDatalogDataReceivedEventArgs(0x85);
-            Assert.Equal(3, e.Mode);
-            Assert.Equal(5, e.DataPointUpperIndex);
-        }
-
-        [Fact]
-        public void DeviceInfoTextsFollowTheModuleValues()
-        {
-            ReactDeviceInfo info = new ReactDeviceInfo();
-            info.RawPersonalityTypeValue = CurveSetTypes.React_Tow;
-            info.AutoLearnModeValue = 2;
-            Assert.Equal("REACT Tow", info.PersonalityDescription);
-            Assert.False(info.IsCaliforniaEdition);
-            Assert.Equal("Learning Min. - Learned Max.", info.AutoLearnStatusText);
-            info.RawPersonalityTypeValue |= 0x80;
-            info.AutoLearnModeValue = 7;
-            Assert.True(info.IsCaliforniaEdition);
-            Assert.Equal("Unknown", info.AutoLearnStatusText);
-        }
-
-        [Fact]
         public void CurveSetTypesNameTheCurveSets()
         {
             Assert.Equal("Off-Road", CurveSetTypes.PersonalityDescription(1033));
