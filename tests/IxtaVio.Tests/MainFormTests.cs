@@ -21,7 +21,7 @@ namespace IxtaVio.Tests
         public MainFormTests()
         {
             Set("mRtcManager", mManager);
-            Call("InializeChart");
+            Call("frmRtmsMain_Load", mForm, EventArgs.Empty);
             Assert.True(mManager.CreateNewDataSet(1));
             Call("LoadDataSet");
         }

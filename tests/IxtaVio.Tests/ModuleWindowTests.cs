@@ -20,6 +20,12 @@ namespace IxtaVio.Tests
         private readonly List<object> mOwners = new List<object>();
         private readonly frmRtmsMain mForm = new frmRtmsMain();
 
+        // as showing the window does
+        public ModuleWindowTests()
+        {
+            typeof(frmRtmsMain).GetMethod("frmRtmsMain_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, new object[] { mForm, EventArgs.Empty });
+        }
+
         public void Dispose()
         {
             foreach (object owner in mOwners)
@@ -53,7 +59,6 @@ namespace IxtaVio.Tests
             Settings.Default.AutoCheckForUpdatesWhenModuleIsConnected = false;
             // with a handle the manager's events reach this thread through Invoke, as in the program
             Assert.NotEqual(IntPtr.Zero, form.Handle);
-            typeof(frmRtmsMain).GetMethod("InializeChart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
             RtcDataManager m = ReactModuleTests.Attach(owners, "react", () => new RtcDataManager(), (r, c, s) =>
             {
                 typeof(frmRtmsMain).GetField("mRtcManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, r);

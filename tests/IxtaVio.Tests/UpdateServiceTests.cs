@@ -40,6 +40,8 @@ namespace IxtaVio.Tests
             listener.Stop();
             mServer = new UpdateServer.Server(mFolder, port);
             mServer.Start();
+            // as showing the window does; its settings upgrade on new user settings puts back the shipped URLs
+            Call("frmRtmsMain_Load", mForm, EventArgs.Empty);
             Properties.Settings.Default["IxtaVio_TunerUpdate1_TunerUpdate1Service"] = "http://localhost:" + port + "/TunerUpdate1.asmx";
             Properties.Settings.Default["IxtaVio_PrirovikPcApplicationUpdateWebService_PcApplicationUpdate"] = "http://localhost:" + port + "/PcApplicationUpdate.asmx";
         }
@@ -112,7 +114,6 @@ namespace IxtaVio.Tests
             var m = new RtcDataManager();
             mOwners.Add(m);
             typeof(frmRtmsMain).GetField("mRtcManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mForm, m);
-            Call("InializeChart");
             Properties.Settings.Default.DefaultCurveSetFilePath = mFolder;
 
             Answered("towToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -128,7 +129,6 @@ namespace IxtaVio.Tests
             var file = Path.Combine(updates, "RendaNexOptimizerUpdate.exe");
             if (Directory.Exists(updates))
                 Directory.Delete(updates, true);
-            Call("frmRtmsMain_Load", mForm, EventArgs.Empty);
             Answered("CheckForApplicationUpdates");
             Assert.False((bool)ReactModuleTests.Field(mForm, "mUpdatingApplication"));
 
