@@ -194,8 +194,11 @@ namespace FTD2XX_Net
             }
             finally
             {
-                mDeviceCountTimer.Start();
-                mDeviceCountTimer.Enabled = true;
+                if (mPollForDeviceCount == true)
+                {
+                    mDeviceCountTimer.Start();
+                    mDeviceCountTimer.Enabled = true;
+                }
             }
         }
 
@@ -644,7 +647,6 @@ namespace FTD2XX_Net
                 mReturnCode = ReturnCodes.FtNet_OK;
 
                 byte[] serialBuffer = new byte[64];
-                mDeviceCount = 0;
                 uint deviceIndex = DeviceLocation;
                 uint listFlags = (uint)FtListDevices.FT_LIST_BY_INDEX | (uint)FtOpenExFlags.FT_OPEN_BY_SERIAL_NUMBER;
 
@@ -795,7 +797,6 @@ namespace FTD2XX_Net
 
                 if (listCount != 0)
                 {
-                    mFtdiDevices = new FtdiDeviceInfo[listCount];
                     if (mDebugMode == true)
                     {
                         mDebugMsg += ("DC = " + listCount.ToString() + "\r\n");
@@ -867,6 +868,7 @@ namespace FTD2XX_Net
                     mConnectedDevices = new DeviceList[0];
                     return numDevices;
                 }
+                mDeviceCount = numDevices;
                 return numDevices;
             }
             catch (System.DllNotFoundException e)
@@ -981,7 +983,6 @@ namespace FTD2XX_Net
                 mReturnCode = ReturnCodes.FtNet_OK;
 
                 byte[] serialBuffer = new byte[64];
-                mDeviceCount = 0;
                 long deviceIndex = DeviceIndex;
                 uint listFlags = (uint)FtListDevices.FT_LIST_BY_INDEX | (uint)FtOpenExFlags.FT_OPEN_BY_SERIAL_NUMBER;
 
