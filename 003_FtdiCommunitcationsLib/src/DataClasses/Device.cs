@@ -167,7 +167,7 @@ namespace FtdiCommunitcationsLib.DataClasses
                 {
                     for (int i = 0; i < StringVersionAr.Length; i++)
                     {
-                        ByteVersionAr[i] = (byte)Convert.ToSByte(StringVersionAr[i], 10);
+                        ByteVersionAr[i] = Convert.ToByte(StringVersionAr[i], 10);
                     }
                     Array.Reverse(ByteVersionAr);
 
@@ -182,16 +182,16 @@ namespace FtdiCommunitcationsLib.DataClasses
                 {
                     for (int i = 0; i < StringVersionAr.Length; i++)
                     {
-                        ByteVersionAr[i] = (byte)Convert.ToSByte(StringVersionAr[i], 10);
+                        ByteVersionAr[i] = Convert.ToByte(StringVersionAr[i], 10);
                     }
                     Array.Reverse(ByteVersionAr);
 
                     //If both core major and core minor are zero, assume there is no core present.
-                    if ((ByteVersionAr[2] > 0) || (ByteVersionAr[3] > 0))
+                    if ((ByteVersionAr[0] > 0) || (ByteVersionAr[1] > 0))
                     {
                         mHasCore = true;
-                        mCoreVersionUint = BitConverter.ToUInt16(ByteVersionAr, 2);
-                        mCoreVersionString = ByteVersionAr[3].ToString() + "." + ByteVersionAr[2].ToString();
+                        mCoreVersionUint = BitConverter.ToUInt16(ByteVersionAr, 0);
+                        mCoreVersionString = ByteVersionAr[1].ToString() + "." + ByteVersionAr[0].ToString();
                     }
                     else
                     {
@@ -200,8 +200,8 @@ namespace FtdiCommunitcationsLib.DataClasses
                         mCoreVersionUint = 0;
                     }
 
-                    mApplicationVersionString = ByteVersionAr[1].ToString() + "." + ByteVersionAr[0].ToString();
-                    mApplicationVersionUint = BitConverter.ToUInt16(ByteVersionAr, 0);
+                    mApplicationVersionString = ByteVersionAr[3].ToString() + "." + ByteVersionAr[2].ToString();
+                    mApplicationVersionUint = BitConverter.ToUInt16(ByteVersionAr, 2);
                 }
                 else
                 {
