@@ -19,6 +19,12 @@ namespace FtdiCommunitcationsLib.DataClasses
 		public UInt32[] Pad = new UInt32[1];
 		public UInt32 Checksum = 0;
 
+		public MasterParm()
+		{
+			for (int i = 0; i < AltTab.Length; i++)
+				AltTab[i] = new MsgAlter();
+		}
+
 
         public byte[] ToRawByteArray
         {
