@@ -34,6 +34,7 @@ namespace FtdiCommunitcationsLib
         public ConnectedDeviceInfo[] GetConnectedDevices()
         {
             int NumberOfDevices = 0; // how many ftdi devices are available.
+            mUserCanceled = false;
             ConnectedDeviceInfo[] ConnectedDevices = new ConnectedDeviceInfo[0];  // Array to store connected devices. This one will have only the devices
             // identified as Prirovik Devices.
 
