@@ -478,6 +478,11 @@ namespace FtdiCommunitcationsLib
                     else
                     {
                         DeviceCount = (int)testFtdi.DeviceCount;
+                        if (DeviceCount == 0)
+                        {
+                            RetryCounter += 1;
+                            System.Threading.Thread.Sleep(10);
+                        }
                     }
                 }
                 return DeviceCount;
@@ -516,6 +521,12 @@ namespace FtdiCommunitcationsLib
                     {
                         DisconnectFromDevice();
                         SearchAndConnectToDevice(true, true, false, true);
+                    }
+                    else
+                    {
+                        string strReset = "";
+                        ReadCharsFromInlineModule(ref strReset, true);
+                        mFtdiPort.PurgeBuffers(SharpFTD2XX.FtPurge.FT_PURGE_RX | SharpFTD2XX.FtPurge.FT_PURGE_TX);
                     }
                 }
             }
@@ -770,6 +781,16 @@ namespace FtdiCommunitcationsLib
                                                 }
                                             }
                                         }
+                                        else
+                                        {
+                                            ConnectionResults = ConnectToDeviceReturnCodes.CantConnectToDevice;
+                                            ConnectDoState = ConnectToDeviceStates.NotConnected;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        ConnectionResults = ConnectToDeviceReturnCodes.CantConnectToDevice;
+                                        ConnectDoState = ConnectToDeviceStates.NotConnected;
                                     }
                                 }
                                 else
@@ -818,6 +839,8 @@ namespace FtdiCommunitcationsLib
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                QuickDisconnectFromDevice();
+                ConnectionResults = ConnectToDeviceReturnCodes.CantConnectToDevice;
             }
             return ConnectionResults;
         }
@@ -1450,10 +1473,8 @@ namespace FtdiCommunitcationsLib
         {
             bool FoundCmd = false;
             char RxCommand = '^';
-            uint BytesRead = 0;
 
-            BytesRead = mFtdiPort.ReadChar(ref RxCommand);
-            if (BytesRead == 1)
+            if (ReadCharFromFtdiPort(ref RxCommand, tfimeOutInSecs) == ReadDataReturnCodes.Success)
             {                
                 if (RxCommand == (ushort)Command)
                 {
@@ -2120,7 +2141,6 @@ namespace FtdiCommunitcationsLib
                                         FileWriteStarted(new FileWriteStartedEventArgs(DataToWriteArr.Length));
                                     }
                                     break;
-                                case InlineSpeedoDataWriteTypes.Core:
                                 case InlineSpeedoDataWriteTypes.Serialization:
                                     ProgramCommand = InlineSpeedoCommands.ProgramSerialNumInfo;
                                     OffsetAddress = (uint)InlineSpeedoFlashAddresses.PartSerial;
@@ -2132,6 +2152,7 @@ namespace FtdiCommunitcationsLib
                                         FileWriteStarted(new FileWriteStartedEventArgs(DataToWriteArr.Length));
                                     }
                                     break;
+                                case InlineSpeedoDataWriteTypes.Core:
                                 default:
                                     RetCode = DataWriteReturnCodes.ErrorDateWriteTypeNotSupported;
                                     DoDataState = InlineSpeedoDataWriteStates.PrepareForExit;
@@ -2558,9 +2579,17 @@ namespace FtdiCommunitcationsLib
 
             if (WriteCmdToFtdiPort(Command))
             {
+                uint TotalRead = 0;
                 while (!(TimeOut < mTimerTicks))
                 {
-                    if (mFtdiPort.Read(ref BufferOut, Len) == Len)
+                    byte[] Chunk = new byte[Len - TotalRead];
+                    uint ChunkRead = mFtdiPort.Read(ref Chunk, Len - TotalRead);
+                    if (ChunkRead > 0)
+                    {
+                        Array.Copy(Chunk, 0, BufferOut, (int)TotalRead, (int)ChunkRead);
+                        TotalRead += ChunkRead;
+                    }
+                    if (TotalRead == Len)
                     {
                         StopMilliSecTimer();
                         DataRead = true;
