@@ -360,7 +360,14 @@ namespace FtdiCommunitcationsLib
 
         ~React_TesterBox_FtdiComm()
         {
-            DisconnectFromDevice();
+            ConnectionChanged = null;
+            try
+            {
+                DisconnectFromDevice();
+            }
+            catch (Exception)
+            {
+            }
             mFtdiPort = null;
 
         } // End of destructor
@@ -481,6 +488,13 @@ namespace FtdiCommunitcationsLib
                                 state = TestProcessStates.TestResultsReceived;
 
                             } // End of else if (results.WaitState == TestBoxWaitResults.WaitStates.Results)
+                            else if (results.WaitState == TestBoxWaitResults.WaitStates.DataError)
+                            {
+                                tpStateText = "ERROR: Test result Data Error...";
+                                retVal = TestResultReturnCodes.DataError;
+                                state = TestProcessStates.PrepareToExit;
+
+                            } // End of else if (results.WaitState == TestBoxWaitResults.WaitStates.DataError)
                             else
                             {
                                 tpStateText = "ERROR: Test result Time Out...";
