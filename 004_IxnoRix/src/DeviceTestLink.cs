@@ -374,6 +374,7 @@ namespace IxnoRix
         {
             String lResult = "";
             String lReply = SendCommandAndGetReply("I091\n", 2000);
+            lReply = (lReply.Length > 5) ? lReply.Substring(5).Trim() : lReply;
             if ((lReply.Length > 0) && (lReply.StartsWith("VERSION") == true))
             {
                 String[] lRV = lReply.Split((char[])null);
