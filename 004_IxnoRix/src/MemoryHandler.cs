@@ -618,7 +618,7 @@ namespace IxnoRix
 
             if (endoffset <= buffer.Length)
             {
-                while (offset < endoffset)
+                while (offset < endoffset && (offset + 1) < buffer.Length)
                 {
                     checkvalue = GetUInt16FromBuffer(ref buffer, offset);
                     if (checkvalue == value)
@@ -699,7 +699,7 @@ namespace IxnoRix
 
             if (endoffset <= buffer.Length)
             {
-                while (offset < endoffset)
+                while (offset < endoffset && (offset + 3) < buffer.Length)
                 {
                     checkvalue = GetUInt32FromBuffer(ref buffer, offset);
                     if (checkvalue == value)
