@@ -97,7 +97,7 @@ namespace IxnoRix
 
 				try
 				{
-					newentry.ModuleType = (ECUType)ecutype;
+					newentry.ModuleType = Enum.IsDefined(typeof(ECUType), ecutype) ? (ECUType)ecutype : ECUType.GenericModule;
 				}
 				catch(Exception)
 				{
