@@ -593,7 +593,7 @@ namespace IxnoRix
         tempint = 0;
         for (tempint = 0; tempint < 64; tempint++)
         {
-          if ((sessionentry.SelectionMask & tempulong) != 0)
+          if (((sessionentry.SelectionMask & tempulong) != 0) && (offset + tempint < buffer.Length))
           {
             sessionentry.SelectionOptions.Add(buffer[offset + tempint]);
           }
@@ -861,12 +861,13 @@ namespace IxnoRix
         }
 
         tempint = 0;
-        do
+        while (tempint < selectcount)
         {
           sessionentry.SelectionOptions.Add(buffer[offset]);
           offset += 1;
           tempint++;
-        } while (tempint < 32);
+        }
+        offset += (32 - selectcount);
 
         while (offset < endoffset)
         {
