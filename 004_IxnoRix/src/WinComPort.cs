@@ -87,10 +87,18 @@ namespace IxnoRix
             }
             else
             {
-                rxcnt = (uint)this.lSerialPort.BytesToRead;
-                txcnt = (uint)this.lSerialPort.BytesToWrite;
+                try
+                {
+                    rxcnt = (uint)this.lSerialPort.BytesToRead;
+                    txcnt = (uint)this.lSerialPort.BytesToWrite;
 
-                this.lLastError = HTError.HTERR_NONE;
+                    this.lLastError = HTError.HTERR_NONE;
+                }
+                catch (InvalidOperationException)
+                {
+                    this.lLastError = HTError.HTERR_DRVR_DEV_DISCONNECT;
+                    success = false;
+                }
             }
 
             return success;
@@ -106,7 +114,7 @@ namespace IxnoRix
             bool success = false;
 
             //Initialize DLL
-            this.lInitVariables();
+            this.lClosePort();
 
             // Make Sure We Have A Valid Port Name
             if (devicename != null && devicename.Length > 0)
