@@ -1079,6 +1079,7 @@ namespace IxtaVio
                     // Rounded to one decimal with halves away from zero, matching the
                     // GainPotScalar setter that receives the value.
                     value = (float)(float)Math.Round(upDown.Value, 1, MidpointRounding.AwayFromZero);
+                    upDown.Dispose();
                 }
                 return value;
             }
