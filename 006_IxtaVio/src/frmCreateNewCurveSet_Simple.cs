@@ -158,6 +158,7 @@ namespace IxtaVio
       txtCurveName2.Text = "Curve 2";
       txtCurveName3.Text = "Curve 3";
       txtCurveName4.Text = "Curve 4";
+      txtCurveName5.Text = "Curve 5";
     }
         
     /// <summary>
@@ -190,7 +191,10 @@ namespace IxtaVio
     /// </summary>
     private void btnOk_Click(object sender, System.EventArgs e)
     {
-      SetCurveSetFromControls();
+      if (cmbCurveTypes.SelectedIndex != 0)
+      {
+        SetCurveSetFromControls();
+      }
 
       this.Close(); 
     }
