@@ -234,7 +234,10 @@ namespace IxtaVio
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
-            SetCurveSetFromControls();
+            if (cmbCurveTypes.SelectedIndex != 0)
+            {
+                SetCurveSetFromControls();
+            }
             Close();
         }
 
