@@ -1203,6 +1203,7 @@ namespace IxtaVio
             }
             finally
             {
+                frmModuleInfo.Dispose();
             }
         }
 
