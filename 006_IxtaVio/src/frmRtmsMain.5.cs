@@ -112,6 +112,10 @@ namespace IxtaVio
             {
                 HandleException(ex, "readConnectedModuleInformationToolStripMenuItem_Click", "");
             }
+            finally
+            {
+                f.Dispose();
+            }
         }
 
         private void readCurveSetFromModuleToolStripMenuItem_Click(object sender, EventArgs e)
@@ -344,8 +348,10 @@ namespace IxtaVio
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The about dialog is given mProcessorId and shown modally.
-            frmAbout f = new frmAbout(mProcessorId);
-            f.ShowDialog(this);
+            using (frmAbout f = new frmAbout(mProcessorId))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void openErrorLogToolStripMenuItem_Click(object sender, EventArgs e)
