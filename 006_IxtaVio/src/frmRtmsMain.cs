@@ -222,11 +222,16 @@ namespace IxtaVio
 
                 // get processor identifier
                 this.mProcessorId = "NA";
-                ManagementObjectSearcher processorSearch = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_Processor");
-
-                foreach( ManagementObject queryObj in processorSearch.Get() )
+                using( ManagementObjectSearcher processorSearch = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_Processor") )
+                using( ManagementObjectCollection processors = processorSearch.Get() )
                 {
-                    this.mProcessorId = queryObj["ProcessorId"].ToString();
+                    foreach( ManagementObject queryObj in processors )
+                    {
+                        using( queryObj )
+                        {
+                            this.mProcessorId = queryObj["ProcessorId"].ToString();
+                        }
+                    }
                 }
 
                 var procId = this.mProcessorId;
@@ -325,11 +330,18 @@ namespace IxtaVio
                         sd.Username = "<TUNER_UPDATE_USERNAME>";
                         sd.Password = "<TUNER_UPDATE_PASSWORD>";
 
-                        this.mUs.S_HeaderValue = sd;
+                        try
+                        {
+                            this.mUs.S_HeaderValue = sd;
 
-                        // Get the latest instructional video URL as well
-                        Application.DoEvents();
-                        mInstructionalVideoUrl = this.mUs.GetReactVideoUrl(1);
+                            // Get the latest instructional video URL as well
+                            Application.DoEvents();
+                            mInstructionalVideoUrl = this.mUs.GetReactVideoUrl(1);
+                        }
+                        catch( Exception )
+                        {
+                            mInstructionalVideoUrl = DEFAULT_INSTRUCTIONAL_VIDEO_URL;
+                        }
                     }
 
                     frmMedia f = new frmMedia(mInstructionalVideoUrl);
@@ -457,6 +469,10 @@ namespace IxtaVio
                         f.ShowDialog();
 
                         mUpdatingApplication = true;
+                    }
+                    else
+                    {
+                        Application.Exit();
                     }
                 }
                 else if( ui.UpdateAvailable )
