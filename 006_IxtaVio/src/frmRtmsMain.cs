@@ -468,7 +468,7 @@ namespace IxtaVio
                         frmUpdate f = new frmUpdate(updateFiles, localFiles);
                         f.ShowDialog();
 
-                        mUpdatingApplication = true;
+                        mUpdatingApplication = f.DialogResult != DialogResult.Abort;
                     }
                     else
                     {
@@ -503,7 +503,7 @@ namespace IxtaVio
                         frmUpdate f = new frmUpdate(updateFiles, localFiles);
                         f.ShowDialog();
 
-                        mUpdatingApplication = true;
+                        mUpdatingApplication = f.DialogResult != DialogResult.Abort;
                     }
                 }
             }

@@ -152,15 +152,19 @@ namespace IxtaVio
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             tsPbar.Value = e.ProgressPercentage;
-            float recieve = e.BytesReceived / 1024;
-            float totrecieve = e.TotalBytesToReceive / 1024;
+            float recieve = e.BytesReceived / 1024f;
+            float totrecieve = e.TotalBytesToReceive / 1024f;
             tsStatusLabel.Text = "Downloaded " + recieve.ToString("F1") + " of " + totrecieve.ToString("F1") + " KB";
             Application.DoEvents();
         }
 
         private void frmUpdate_Shown(object sender, EventArgs e)
         {
-            DownloadFileFromUpdateServer();
+            if (!DownloadFileFromUpdateServer())
+            {
+                MessageBox.Show(this, "The update could not be completed. Not all files were downloaded.", "Update", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.DialogResult = DialogResult.Abort;
+            }
             this.Close();
         }
     }
