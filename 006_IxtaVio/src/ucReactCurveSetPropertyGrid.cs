@@ -276,7 +276,7 @@ namespace IxtaVio
                     ea = new CurveSetPropertyValueChangedEventArgs(CurvePropertyNames.CurveSetNotes, e.OldValue, e.ChangedItem.Value, typeof(string));
                     break;
                 case "CurveName":
-                    ea = new CurveSetPropertyValueChangedEventArgs(CurvePropertyNames.CurveNotes, e.OldValue, e.ChangedItem.Value, typeof(string));
+                    ea = new CurveSetPropertyValueChangedEventArgs(CurvePropertyNames.CurveDefaultName, e.OldValue, e.ChangedItem.Value, typeof(string));
                     break;
                 case "CurveNotes":
                     this.mRtcDatManagerRef.SelectedCurveDataTable.Name = this.mPropertyMaster.CurveProperties.CurveNotes;
