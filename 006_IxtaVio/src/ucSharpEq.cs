@@ -195,6 +195,13 @@ namespace IxtaVio
                 // sizes that is the 28-pixel Gain label.
                 intLastLeftLabelLocation = GetWidestLeftLable();
             }
+            else if (RedrawSliders)
+            {
+                lblGainLeft.Visible = false;
+                lblMaxLeft.Visible = false;
+                lblMinLeft.Visible = false;
+                lblXLeft.Visible = false;
+            }
 
             if (RedrawSliders)
             {
@@ -238,6 +245,7 @@ namespace IxtaVio
                 }
             }
 
+            intLabelWidth = intLastRightLabelLocation;
             if (RedrawSliders && (mDisplayLabelStyle == DisplayLabelStyle.Right || mDisplayLabelStyle == DisplayLabelStyle.Both))
             {
                 // Right captions start two pixels past the last slider: ten sliders after a
@@ -254,6 +262,13 @@ namespace IxtaVio
 
                 lblXRight.Location = new System.Drawing.Point(intLabelWidth, lblXLeft.Location.Y);
                 lblXRight.Visible = true;
+            }
+            else if (RedrawSliders)
+            {
+                lblGainRight.Visible = false;
+                lblMaxRight.Visible = false;
+                lblMinRight.Visible = false;
+                lblXRight.Visible = false;
             }
 
             if(RedrawSliders)
@@ -305,6 +320,13 @@ namespace IxtaVio
 
                 intLastLeftLabelLocation = GetWidestLeftLable();
             }
+            else
+            {
+                lblGainLeft.Visible = false;
+                lblMaxLeft.Visible = false;
+                lblMinLeft.Visible = false;
+                lblXLeft.Visible = false;
+            }
 
             RemoveSliders();
 
@@ -322,6 +344,7 @@ namespace IxtaVio
                 intBottomSliderEdgeMax = usSliderP.Location.Y + usSliderP.Size.Height;
             }
 
+            intLabelWidth = intLastRightLabelLocation;
             if (mDisplayLabelStyle == DisplayLabelStyle.Right || mDisplayLabelStyle == DisplayLabelStyle.Both)
             {
                 intLabelWidth = intLastRightLabelLocation + 2;
@@ -336,6 +359,13 @@ namespace IxtaVio
 
                 lblXRight.Location = new System.Drawing.Point(intLabelWidth, lblXLeft.Location.Y);
                 lblXRight.Visible = true;
+            }
+            else
+            {
+                lblGainRight.Visible = false;
+                lblMaxRight.Visible = false;
+                lblMinRight.Visible = false;
+                lblXRight.Visible = false;
             }
             // No extra pixel is added here, so ten sliders with both caption columns give 278 by
             // 190.
@@ -365,6 +395,7 @@ namespace IxtaVio
                 if(usSliderP != null)
                 {
                     this.Controls.RemoveAt(Index);
+                    usSliderP.Dispose();
                 }
             }
             mSelectedSliderDataIndex = -1;
