@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using FTD2XX_Net;
 using FtdiCommunitcationsLib;
 using FtdiCommunitcationsLib.DataClasses;
 using FtdiCommunitcationsLib.Enums;
@@ -240,6 +241,28 @@ namespace IxtaVio.Tests
             Assert.Equal(new[] { serials[0], serials[2], serials[3], serials[1], serials[4] }, devices.Select(d => d.FtdiSerialNumber).ToArray());
             Assert.Equal("100300", devices[1].DevicePartNumber);
             Assert.Equal("SPX-3000", devices[3].DevicePartNumber);
+
+            // a serial number lookup or a new driver list keeps the count of the loaded list
+            SharpFTD2XX port = new SharpFTD2XX(false, SharpFTD2XX.FT_Device.FT_ALL);
+            Assert.True(port.LoadDeviceList());
+            string serial;
+            Assert.True(port.LoadDeviceList(0, out serial));
+            Assert.True(port.GetSerialNumber(1, out serial));
+            Assert.Equal(5u, port.DeviceCount);
+            Assert.Equal(5u, port.CreateDeviceInfoList());
+            Assert.Equal(5u, port.DeviceCount);
+        }
+
+        [Fact]
+        public void SoftwareVersionSplitsIntoApplicationAndCore()
+        {
+            SoftwareInfo v2 = new SoftwareInfo("3.200.1.7");
+            Assert.Equal("3.200", v2.ApplicationVersionString);
+            Assert.Equal(0x03C8u, v2.ApplicationVersionUint);
+            Assert.True(v2.HasCore);
+            Assert.Equal("1.7", v2.CoreVersionString);
+            Assert.False(new SoftwareInfo("3.2.0.0").HasCore);
+            Assert.Equal("1.200", new SoftwareInfo("1.200").ApplicationVersionString);
         }
     }
 }

@@ -81,6 +81,22 @@ namespace IxtaVio.Tests
         }
 
         [Fact]
+        public void PP4GMSessionRecordVersion6KeepsTheSelectedOptionsOnly()
+        {
+            byte[] b = new byte[128];
+            b[0] = 6;
+            b[1] = 17;
+            b[20] = 0x81; // selections 0 and 7
+            b[28] = 3;
+            b[29] = 9;
+            MemoryHandler.SetUInt16InBuffer(ref b, 60, 0x4123);
+            SessionEntry s = SessionEntry.CreateFromPP4SessionRecord(ref b, 0);
+            Assert.Equal(17u, s.SessionNumber);
+            Assert.Equal(new uint[] { 3, 9 }, s.SelectionOptions);
+            Assert.Equal("C0123", Assert.Single(s.DTCs).DTCValue);
+        }
+
+        [Fact]
         public void UserQuestionSelectionIsLoadedFromQuestionFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -221,6 +237,9 @@ namespace IxtaVio.Tests
             Assert.Null(SessionEntry.CreateFromME20SessionRecord(ref me20));
             Assert.Null(SessionEntry.CreateFromPP4SessionRecord(ref pp4, 0));
             Assert.Equal(0xFFFFFFFFu, MemoryHandler.GetUInt32FromBuffer(ref three, 0));
+            byte[] ones = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+            Assert.Equal(new[] { 0, 1, 2, 3 }, MemoryHandler.FindValueInBuffer16(ones, 0, 5, 0xFFFF, 1));
+            Assert.Equal(new[] { 0, 1 }, MemoryHandler.FindValueInBuffer32(ones, 0, 5, 0xFFFFFFFF, 1));
             Assert.Equal(0xFFFFFFFFu, MemoryHandler.CalculateArrayCRC(three, 1, 3, new uint[256]));
             Assert.Equal(5u, MemoryHandler.CalculateArrayChecksum(ref three, 1, 10));
             Assert.False(new APPV2ConfigParameters().SetParametersFromBuffer(new byte[33], 0));

@@ -105,6 +105,19 @@ namespace IxtaVio.Tests
         }
 
         [Fact]
+        public void NewCurveSetDialogLeavesTheOpenSetAloneWhileNoTypeIsChosen()
+        {
+            RtcDataManager manager = mManager;
+            string setName = manager.CurveDataSet.Name, curveName = manager.CurveDataSet.CurveDataTables[0].Name;
+            using (frmCreateNewCurveSet_Simple dialog = new frmCreateNewCurveSet_Simple(ref manager))
+            {
+                Call(dialog, "btnOk_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal(setName, mManager.CurveDataSet.Name);
+            Assert.Equal(curveName, mManager.CurveDataSet.CurveDataTables[0].Name);
+        }
+
+        [Fact]
         public void ChartDragIsClampedToTwiceTheInputAndWrittenToTheRow()
         {
             Chart chart = Get<Chart>("chrtTuneCurve");
