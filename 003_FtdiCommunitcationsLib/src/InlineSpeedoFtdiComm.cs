@@ -1842,7 +1842,7 @@ namespace FtdiCommunitcationsLib
             if (mConnectedToDevice)
             {
 
-                RetDataResult = ReadDataFromDevice(ref RawData, 448, InlineSpeedoCommands.ReadMasterParm, 3000);
+                RetDataResult = ReadDataFromDevice(ref RawData, MasterParm.SizeOf, InlineSpeedoCommands.ReadMasterParm, 3000);
 
                 if (RetDataResult == ReadDataReturnCodes.Success)
                 {
@@ -1922,7 +1922,7 @@ namespace FtdiCommunitcationsLib
             WriteMasterParmReturnCodes RetCode = WriteMasterParmReturnCodes.NotSet;
             string StrRead = "";
 
-            byte[] DataToWrite = new byte[448];
+            byte[] DataToWrite = new byte[MasterParm.SizeOf];
             byte[] DataToWritePacket = new byte[MAX_PACKET_SIZE];
             byte[] SaveBufferOut = new byte[] { };
             UInt32 CheckSum = 0;
@@ -2365,7 +2365,7 @@ namespace FtdiCommunitcationsLib
 
             string StrRead = "";
 
-            byte[] DataToWrite = new byte[448];
+            byte[] DataToWrite = new byte[MasterParm.SizeOf];
             UInt32 CheckSum = 0;
 
             if (ConnectedToDevice)
@@ -2460,7 +2460,7 @@ namespace FtdiCommunitcationsLib
 
         private bool ConvertMasterParamToRawData(ref byte[] BufferOut, ref MasterParm MasterParmIn)
         {
-            byte[] buff = new byte[448];
+            byte[] buff = new byte[MasterParm.SizeOf];
             int offSet = 0;
 
             try
