@@ -344,7 +344,7 @@ namespace IxtaVio
                     // the float's binary form: 0.75 becomes 0.8 and 0.74 becomes 0.7. Values
                     // loaded from the data manager go through this too, so a stored 0.75 appears
                     // as 0.8 in the grid.
-                    mGainPotScalare = (float)(float)decimal.Round((decimal)value, 1, MidpointRounding.AwayFromZero);
+                    mGainPotScalare = (float)decimal.Round((decimal)value, 1, MidpointRounding.AwayFromZero);
                 }
             }
 
@@ -1078,7 +1078,7 @@ namespace IxtaVio
                     editorService.DropDownControl(upDown);
                     // Rounded to one decimal with halves away from zero, matching the
                     // GainPotScalar setter that receives the value.
-                    value = (float)(float)Math.Round(upDown.Value, 1, MidpointRounding.AwayFromZero);
+                    value = (float)Math.Round(upDown.Value, 1, MidpointRounding.AwayFromZero);
                     upDown.Dispose();
                 }
                 return value;
