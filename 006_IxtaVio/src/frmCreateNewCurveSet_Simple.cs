@@ -113,7 +113,6 @@ namespace IxtaVio
         // ushort or the cast throws InvalidCastException. The new set replaces the manager's data
         // set right away, so Cancel later does not restore the previous one.
         mRtcDataManagerPtr.CreateNewDataSet((ushort)cmbCurveTypes.SelectedValue);
-        bool blernie = mRtcDataManagerPtr.DataSetCreated;
 
         SetControlsForSelectedCurveType();
       }

@@ -96,7 +96,6 @@ namespace IxtaVio
                 // SelectedValue is a boxed PersonalityCurveSetId, and the unboxing cast to ushort
                 // succeeds only if that id is stored as a ushort.
                 mRtcDataManagerPtr.CreateNewDataSet((ushort)cmbCurveTypes.SelectedValue);
-                bool tmp =mRtcDataManagerPtr.DataSetCreated;
                 SetControlsForSelectedCurveType();
             }
         }
