@@ -1469,12 +1469,12 @@ namespace FtdiCommunitcationsLib
 
         }
 
-        private bool ReadCmdFromFtdiPort(InlineSpeedoCommands Command, int tfimeOutInSecs)
+        private bool ReadCmdFromFtdiPort(InlineSpeedoCommands Command, int TimeOutInMilliSecs)
         {
             bool FoundCmd = false;
             char RxCommand = '^';
 
-            if (ReadCharFromFtdiPort(ref RxCommand, tfimeOutInSecs) == ReadDataReturnCodes.Success)
+            if (ReadCharFromFtdiPort(ref RxCommand, TimeOutInMilliSecs) == ReadDataReturnCodes.Success)
             {                
                 if (RxCommand == (ushort)Command)
                 {

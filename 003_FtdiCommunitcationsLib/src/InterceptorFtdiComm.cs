@@ -1933,7 +1933,7 @@ namespace FtdiCommunitcationsLib
 
         }
 
-        private bool ReadCmdFromFtdiPort(InterceptorCommands Command, Int32 tfimeOutInSecs)
+        private bool ReadCmdFromFtdiPort(InterceptorCommands Command, Int32 TimeOutInMilliSecs)
         {
             bool cmdMatched = false;
             char readChar = '^';

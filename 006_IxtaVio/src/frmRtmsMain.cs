@@ -414,7 +414,7 @@ namespace IxtaVio
 
         private void CheckForApplicationUpdates()
         {
-            int youtilityIndex = -1;
+            int utilityIndex = -1;
             mUpdatingApplication = false;
 
             try
@@ -457,11 +457,11 @@ namespace IxtaVio
 
                         if (System.IO.Path.GetExtension(localFiles[i]).ToLower() == ".exe")
                         {
-                            youtilityIndex = i;
+                            utilityIndex = i;
                         }
                     }
 
-                    mUpdateApplicationFile = "Updates\\" + ui.Files[youtilityIndex];
+                    mUpdateApplicationFile = "Updates\\" + ui.Files[utilityIndex];
 
                     if (MessageBox.Show(this, "A required Update to Prirovik's RendaNex Optimizer Software is available.\nPress OK to update the application\nPress Cancel to abort the update and exit the application.", "Required Update Is Available to Version " + ui.LatestVersion, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
                     {
@@ -492,11 +492,11 @@ namespace IxtaVio
 
                         if (System.IO.Path.GetExtension(localFiles[i]).ToLower() == ".exe")
                         {
-                            youtilityIndex = i;
+                            utilityIndex = i;
                         }
                     }
 
-                    mUpdateApplicationFile = "Updates\\" + ui.Files[youtilityIndex];
+                    mUpdateApplicationFile = "Updates\\" + ui.Files[utilityIndex];
 
                     if (MessageBox.Show(this, "An Update to Prirovik's RendaNex Optimizer Software is available.\nPress OK to update the application.", "Update Is Available to Version " + ui.LatestVersion, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
                     {
