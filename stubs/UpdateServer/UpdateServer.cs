@@ -2,7 +2,7 @@
  * Stand-in for the maker's update web services that RendaNex Optimizer calls: the SOAP 1.1 services
  * TunerUpdate1 (module firmware and tune updates, stock curve sets, video URL, reports) and
  * PcApplicationUpdate (updates of the program itself). A small HttpListener server on 127.0.0.1 that
- * answers the calls of the proxies in 006_IxtaVio/src/TunerUpdate1 and .../PrirovikPcApplicationUpdateWebService
+ * answers the calls of the proxies in IxtaVio/src/TunerUpdate1 and .../PrirovikPcApplicationUpdateWebService
  * from a data folder (manifest.txt, app/, react/; see README.md) and serves that folder's files over HTTP GET.
  * Reports and results are appended to log files in the folder.
  *

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the FTDI D2XX USB driver (FTD2XX.dll, here libFTD2XX.so) with the devices attached to it.
  *
- * Exports the FT_* functions that 001_FTD2XXNet calls (declared in FTD2XX_NET.DLLImport.cs), with the C types of
+ * Exports the FT_* functions that FTD2XX_Net calls (declared in FTD2XX_NET.DLLImport.cs), with the C types of
  * those DllImports. The attached devices come from the environment variable FTD2XX_STUB_DEVICES, a comma list of
  * model[:serial] (default: "react"), re-read whenever the device list is built, so a device can be plugged
  * in or pulled out while the host runs. Each device hands the bytes written to it to its model (the table
