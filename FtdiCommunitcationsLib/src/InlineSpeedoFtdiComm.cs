@@ -1734,7 +1734,7 @@ namespace FtdiCommunitcationsLib
 
             if (mConnectedToDevice)
             {
-                ReadDataReturnCodes RdResultCode = ReadDataFromDevice(ref RawData, 32, InlineSpeedoCommands.ReadVersionInfo, 3000);
+                ReadDataReturnCodes RdResultCode = ReadDataFromDevice(ref RawData, VersionInfo.SizeOf, InlineSpeedoCommands.ReadVersionInfo, 3000);
 
                 if (RdResultCode == ReadDataReturnCodes.Success)
                 {
@@ -1790,7 +1790,7 @@ namespace FtdiCommunitcationsLib
             
             if (mConnectedToDevice)
             {
-                RdDataRetCode = ReadDataFromDevice(ref RawData, 72, InlineSpeedoCommands.ReadPartInfo, 3000);
+                RdDataRetCode = ReadDataFromDevice(ref RawData, SerializationInfo.SizeOf, InlineSpeedoCommands.ReadPartInfo, 3000);
                 
                 if (RdDataRetCode == ReadDataReturnCodes.Success)
                 {
