@@ -163,7 +163,7 @@ namespace IxtaVio
 
             mNumberOfSliders = dataTable.Rows.Count;
 
-            if(RedrawSliders && mDisplayLabelStyle == DisplayLabelStyle.None)
+            if(RedrawSliders)
             {
                 lblGainLeft.Visible = false;
                 lblMaxLeft.Visible = false;
@@ -194,13 +194,6 @@ namespace IxtaVio
                 // The first slider starts right after the widest left caption; with the designer
                 // sizes that is the 28-pixel Gain label.
                 intLastLeftLabelLocation = GetWidestLeftLable();
-            }
-            else if (RedrawSliders)
-            {
-                lblGainLeft.Visible = false;
-                lblMaxLeft.Visible = false;
-                lblMinLeft.Visible = false;
-                lblXLeft.Visible = false;
             }
 
             if (RedrawSliders)
@@ -263,13 +256,6 @@ namespace IxtaVio
                 lblXRight.Location = new System.Drawing.Point(intLabelWidth, lblXLeft.Location.Y);
                 lblXRight.Visible = true;
             }
-            else if (RedrawSliders)
-            {
-                lblGainRight.Visible = false;
-                lblMaxRight.Visible = false;
-                lblMinRight.Visible = false;
-                lblXRight.Visible = false;
-            }
 
             if(RedrawSliders)
             {
@@ -292,18 +278,15 @@ namespace IxtaVio
             int intLastLeftLabelLocation = 0;
             int intBottomSliderEdgeMax = 0;
 
-            if (mDisplayLabelStyle == DisplayLabelStyle.None)
-            {
-                lblGainLeft.Visible = false;
-                lblMaxLeft.Visible = false;
-                lblMinLeft.Visible = false;
-                lblXLeft.Visible = false;
+            lblGainLeft.Visible = false;
+            lblMaxLeft.Visible = false;
+            lblMinLeft.Visible = false;
+            lblXLeft.Visible = false;
 
-                lblGainRight.Visible = false;
-                lblMaxRight.Visible = false;
-                lblMinRight.Visible = false;
-                lblXRight.Visible = false;
-            }
+            lblGainRight.Visible = false;
+            lblMaxRight.Visible = false;
+            lblMinRight.Visible = false;
+            lblXRight.Visible = false;
             if (mDisplayLabelStyle == DisplayLabelStyle.Left || mDisplayLabelStyle == DisplayLabelStyle.Both)
             {
                 lblGainLeft.Location = new System.Drawing.Point(-1, 2);
@@ -319,13 +302,6 @@ namespace IxtaVio
                 lblXLeft.Visible = true;
 
                 intLastLeftLabelLocation = GetWidestLeftLable();
-            }
-            else
-            {
-                lblGainLeft.Visible = false;
-                lblMaxLeft.Visible = false;
-                lblMinLeft.Visible = false;
-                lblXLeft.Visible = false;
             }
 
             RemoveSliders();
@@ -359,13 +335,6 @@ namespace IxtaVio
 
                 lblXRight.Location = new System.Drawing.Point(intLabelWidth, lblXLeft.Location.Y);
                 lblXRight.Visible = true;
-            }
-            else
-            {
-                lblGainRight.Visible = false;
-                lblMaxRight.Visible = false;
-                lblMinRight.Visible = false;
-                lblXRight.Visible = false;
             }
             // No extra pixel is added here, so ten sliders with both caption columns give 278 by
             // 190.
