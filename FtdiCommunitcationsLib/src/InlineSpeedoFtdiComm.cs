@@ -2580,9 +2580,9 @@ namespace FtdiCommunitcationsLib
             if (WriteCmdToFtdiPort(Command))
             {
                 uint TotalRead = 0;
+                byte[] Chunk = new byte[Len];
                 while (!(TimeOut < mTimerTicks))
                 {
-                    byte[] Chunk = new byte[Len - TotalRead];
                     uint ChunkRead = mFtdiPort.Read(ref Chunk, Len - TotalRead);
                     if (ChunkRead > 0)
                     {
