@@ -244,7 +244,7 @@ namespace FTD2XX_Net
 		    uint* lpdwLocId,
 		    void* pcSerialNumber,	
             void* pcDescription, 
-            ref uint ftHandle);
+            ref IntPtr ftHandle);
         
         [DllImport("FTD2XX.dll", CallingConvention = CallingConvention.StdCall)]
         static extern uint FT_GetComPortNumber(void* ftHandle, ref int lplComPortNumber);

@@ -113,7 +113,7 @@ namespace FTD2XX_Net
             /// <summary>
             /// The driver handle value of the device
             /// </summary>
-            public uint FtHandle;
+            public IntPtr FtHandle;
         }
 
  
@@ -155,7 +155,7 @@ namespace FTD2XX_Net
             /// <summary>
             /// Driver handle value of the device
             /// </summary>
-            public uint FtHandle = 0;
+            public IntPtr FtHandle = IntPtr.Zero;
         }
 
         #endregion structs

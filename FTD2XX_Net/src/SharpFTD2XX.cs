@@ -698,7 +698,7 @@ namespace FTD2XX_Net
                 uint locId = 0;
                 byte[] description = new byte[64];
                 byte[] serialNumber = new byte[16];
-                uint handle = 0;
+                IntPtr handle = IntPtr.Zero;
                 uint flags = 0;
                 ArrayList foundDevices = new ArrayList();
                 mDeviceCount = 0;
@@ -901,7 +901,7 @@ namespace FTD2XX_Net
                 uint locId = 0;
                 byte[] description = new byte[64];
                 byte[] serialNumber = new byte[16];
-                uint handle = 0;
+                IntPtr handle = IntPtr.Zero;
                 uint flags = 0;
                 string serialText = "";
                 string descriptionText = "";

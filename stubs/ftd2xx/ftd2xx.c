@@ -225,7 +225,7 @@ uint32_t FT_CreateDeviceInfoList(uint32_t *lpdwNumDevs)
 }
 
 uint32_t FT_GetDeviceInfoDetail(uint32_t dwIndex, uint32_t *lpdwFlags, uint32_t *lpdwType, uint32_t *lpdwID,
-    uint32_t *lpdwLocId, void *pcSerialNumber, void *pcDescription, uint32_t *ftHandle)
+    uint32_t *lpdwLocId, void *pcSerialNumber, void *pcDescription, void **ftHandle)
 {
     stub_dev *d;
 
@@ -242,8 +242,7 @@ uint32_t FT_GetDeviceInfoDetail(uint32_t dwIndex, uint32_t *lpdwFlags, uint32_t 
     if (lpdwLocId) *lpdwLocId = d->loc_id;
     if (pcSerialNumber) strcpy((char *)pcSerialNumber, d->serial);                  /* 16 bytes */
     if (pcDescription) snprintf((char *)pcDescription, 64, "%s", d->model->description);
-    /* the wrapper's handle out-parameter is a 4-byte uint */
-    if (ftHandle) *ftHandle = d->open_slot ? (uint32_t)(uintptr_t)handle_value(d->open_slot - 1) : 0;
+    if (ftHandle) *ftHandle = d->open_slot ? handle_value(d->open_slot - 1) : NULL;
     unlock();
     return FT_OK;
 }
