@@ -422,6 +422,8 @@ namespace FtdiCommunitcationsLib
                 {
                     throw exc;
                 }
+                if (mFtd2.DeviceIsOpen)
+                    mFtd2.CloseDevice();
             }
 
             return mIsOpen;
@@ -594,6 +596,7 @@ namespace FtdiCommunitcationsLib
                 mDeviceStatusInformation.StatusMask = (ushort)(packetBufIn[tmpInt++] & 0xFF);
                 mDeviceStatusInformation.StatusMask += (ushort)((packetBufIn[tmpInt++] << 8) & 0xFFFF);
 
+                mDeviceStatusInformation.CurrentVin = "";
                 i = 0;
                 for (; i < 17; i++)
                 {

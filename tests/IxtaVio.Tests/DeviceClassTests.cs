@@ -167,12 +167,20 @@ namespace IxtaVio.Tests
             uint firmware = 0;
             byte[] records = null;
 
+            // a handshake that ends in an exception gives the device back
+            Pp4FtdiComm failed = new Pp4FtdiComm();
+            int events = 0;
+            failed.DoEventsWithReturn += message => { if (++events == 3) throw new TimeoutException(); return false; };
+            Assert.False(failed.TestForConnectedPP4Device(serial, ref id));
+
             Assert.True(pp4.TestForConnectedPP4Device(serial, ref id));
             Assert.Equal("PP4-1000", id.PartNumber);
             Assert.Equal(serial, id.SerialNumber);
             Assert.True(pp4.DeviceIsOpen);
 
             Assert.True(pp4.SendStartLink() && pp4.SendAck() && pp4.UnlockDevice());
+            Assert.True(pp4.GetDeviceStatus(ref status));
+            Assert.Equal("1PP4STUB000000001", status.CurrentVin);
             Assert.True(pp4.GetDeviceStatus(ref status));
             Assert.Equal("1PP4STUB000000001", status.CurrentVin);
             Assert.Equal("12587341AB", status.CalibrationInfo.Single().CalibrationName.Trim());
