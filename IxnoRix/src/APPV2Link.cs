@@ -218,7 +218,7 @@ namespace IxnoRix
             if (lAbortFlag) lClearAbort();
             if(!success) lConnected = false;
 
-            if (lCommPort.LastError == HTError.HTERR_DRVR_DEV_DISCONNECT)
+            if ((lCommPort != null) && (lCommPort.LastError == HTError.HTERR_DRVR_DEV_DISCONNECT))
             {
                 lLastError = HTError.HTERR_DRVR_DEV_DISCONNECT;
                 success = false;

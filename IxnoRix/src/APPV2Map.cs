@@ -76,6 +76,7 @@ namespace IxnoRix
                     offset += 2;
                 }
 
+                checksum = (ushort)MemoryHandler.CalculateArrayChecksum(ref result, 2, result.Length - 2);
                 MemoryHandler.SetUInt16InBuffer(ref result, 0, checksum);
            }
             return result;

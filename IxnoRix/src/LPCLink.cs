@@ -1226,9 +1226,8 @@ namespace IxnoRix
 
         /// <summary>
         /// Handshakes, sends J, expects "0\r\n" and then a second line holding the ID in decimal,
-        /// and loads the matching sector data. Convert.ToUInt32 throws on a line that is not a
-        /// decimal number in range, so a garbled ID line ends the call with an exception rather
-        /// than with false.
+        /// and loads the matching sector data. A line that is not a decimal number in range reads
+        /// as ID 0, which no processor has, so a garbled ID line ends the call with false.
         /// </summary>
         private bool lISPConnect()
         {
@@ -1250,7 +1249,9 @@ namespace IxnoRix
                     if (processorid != null && processorid.Length > 3)
                     {
                         processorid = processorid.Remove(processorid.Length - 2); // Remove '\r\n' from end of string
-                        lLPCCPUType = lGetLPCProcessorType(Convert.ToUInt32(processorid));
+                        uint lProcessorId;
+                        UInt32.TryParse(processorid, out lProcessorId);
+                        lLPCCPUType = lGetLPCProcessorType(lProcessorId);
                         success = lISPSetupProgrammingParameters(lLPCCPUType);
                     }
                 }
@@ -1283,7 +1284,9 @@ namespace IxnoRix
                     {
                         mIspLinkCode = 9;
                         processorid = processorid.Remove(processorid.Length - 2);
-                        lLPCCPUType = lGetLPCProcessorType(Convert.ToUInt32(processorid));
+                        uint lProcessorId;
+                        UInt32.TryParse(processorid, out lProcessorId);
+                        lLPCCPUType = lGetLPCProcessorType(lProcessorId);
                         mIspLinkCode = 10;
                         success = lISPSetupProgrammingParameters(lLPCCPUType);
                         mIspLinkCode = 11;

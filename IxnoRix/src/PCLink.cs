@@ -1174,6 +1174,7 @@ public class PCLink : DeviceLink
             uint lSeedValue = MemoryHandler.GetUInt32FromBuffer(ref lReceiveBuffer, 1);
 
             lLastSeedValue = lSeedValue;
+            Array.Clear(lEncryptionKeys, 0, lEncryptionKeys.Length);
 
             uint lKeyValue = lSeedValue + lPCLKeyConstant;
 
@@ -1560,9 +1561,9 @@ public class PCLink : DeviceLink
                     {
                         lLastError = HTError.HTERR_LINK_PCL;
                     }
-                } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && (lLastError != HTError.HTERR_LINK_PCL_CHECKSUM) && (lLastError != HTError.HTERR_TIMEOUT) && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND));
+                } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && (lLastError != HTError.HTERR_LINK_PCL_CHECKSUM) && (lLastError != HTError.HTERR_TIMEOUT) && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND) && (((uint)System.Environment.TickCount - lStartTicks) < resendtimeout));
             }
-        } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && lLastError != HTError.HTERR_TIMEOUT && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND));
+        } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && lLastError != HTError.HTERR_TIMEOUT && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND) && (((uint)System.Environment.TickCount - lStartTicks) < resendtimeout));
 
         if (lLastError == HTError.HTERR_NONE)
             lOk = true;
@@ -1605,9 +1606,9 @@ public class PCLink : DeviceLink
                     {
                         lLastError = HTError.HTERR_LINK_PCL;
                     }
-                } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && (lLastError != HTError.HTERR_LINK_PCL_CHECKSUM) && (lLastError != HTError.HTERR_TIMEOUT) && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND));
+                } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && (lLastError != HTError.HTERR_LINK_PCL_CHECKSUM) && (lLastError != HTError.HTERR_TIMEOUT) && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND) && (((uint)System.Environment.TickCount - lStartTicks) < resendtimeout));
             }
-        } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && lLastError != HTError.HTERR_TIMEOUT && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND));
+        } while ((lAbortFlag == false) && (lLastError != HTError.HTERR_ABORT) && lLastError != HTError.HTERR_TIMEOUT && (lLastError != HTError.HTERR_NONE) && (lLastError != HTError.HTERR_DRVR_DEV_DISCONNECT) && (lLastError != HTError.HTERR_COMM_NOTBOUND) && (((uint)System.Environment.TickCount - lStartTicks) < resendtimeout));
 
         if (lLastError == HTError.HTERR_NONE)
             lOk = true;

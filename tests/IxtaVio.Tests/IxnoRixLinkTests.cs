@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using FtdiCommunitcationsLib;
 using IxnoRix;
 using Xunit;
@@ -15,7 +16,14 @@ namespace IxtaVio.Tests
 
         class NoisySerial : FTDISerial
         {
-            public bool CorruptNextChecksum;
+            public bool CorruptNextChecksum, FailSends, GarbleDigitsAfterJ;
+            bool mJSent;
+
+            public override bool SendBuffer(ref byte[] buffer, uint offset, uint buffsize)
+            {
+                mJSent |= GarbleDigitsAfterJ && buffer[offset] == 'J';
+                return !FailSends && base.SendBuffer(ref buffer, offset, buffsize);
+            }
 
             public override bool RecvBuffer(ref byte[] buffer, uint offset, uint buffsize)
             {
@@ -25,6 +33,9 @@ namespace IxtaVio.Tests
                     buffer[offset] ^= 0x5A;
                     CorruptNextChecksum = false;
                 }
+                for (uint i = offset; ok && mJSent && i < offset + buffsize; i++)
+                    if (buffer[i] >= '1' && buffer[i] <= '9')
+                        buffer[i] = (byte)'#';
                 return ok;
             }
         }
@@ -57,6 +68,12 @@ namespace IxtaVio.Tests
             Assert.Equal(4, link.GetMemorySegments().Length);
             Assert.Equal(0x40000u, link.GetSegmentLength(link.FindSegmentNumberForMemoryType(PCLink.MemoryTypes.FlashExternal)));
             Assert.True(link.IsLPC2368Hardware());
+
+            byte[] image = new byte[4096];
+            byte[] first = link.EncryptMainExecutableBuffer(image);
+            Assert.True(link.CloseLink());
+            Assert.True(link.OpenLink());                       // a new session, with a new seed
+            Assert.NotEqual(first, link.EncryptMainExecutableBuffer(image));
             Assert.True(link.CloseLink());
             port.ClosePort();
         }
@@ -210,8 +227,15 @@ namespace IxtaVio.Tests
             Assert.True(pcl.GetDeviceID());                     // the bad reply is sent again
             Assert.False(noisy.CorruptNextChecksum);
             Assert.Equal("PCL-2368", pcl.PartID);
-            pcl.CloseLink();
+            noisy.FailSends = true;
+            Assert.True(Task.Run(() => pcl.CloseLink()).Wait(5000)); // StopLink is tried again for its 0.5 s, no longer
             noisy.ClosePort();
+
+            noisy = Open(new NoisySerial { GarbleDigitsAfterJ = true }, "IXLPC");
+            Assert.False(new LPCLink(noisy).OpenLink());            // the ID line after J is not a number
+            noisy.ClosePort();
+
+            Assert.False(new APPV2Link().OpenLink());
 
             FTDISerial port = Open(new FTDISerial(), "IXAPK");
             APPV2Link app = new APPV2Link(port);

@@ -175,7 +175,7 @@ namespace IxtaVio.Tests
             map.ID = 3;
             map.Items.Add(new APPV2MapItem(0.5f, 0.5f));
             map.Items.Add(new APPV2MapItem(4.5f, 4.0f));
-            Assert.Equal(new byte[] { 0, 0, 3, 0, 2, 0xA5, 0x66, 0, 0x66, 0, 0x98, 3, 0x32, 3 }, map.ConvertToBinaryImage(p));
+            Assert.Equal(new byte[] { 0x46, 2, 3, 0, 2, 0xA5, 0x66, 0, 0x66, 0, 0x98, 3, 0x32, 3 }, map.ConvertToBinaryImage(p));
         }
 
         [Fact]
