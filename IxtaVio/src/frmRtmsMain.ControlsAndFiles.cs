@@ -926,15 +926,13 @@ namespace IxtaVio
                 var lDlgResult = lOfd.ShowDialog(this);
                 if (lDlgResult == DialogResult.OK)
                 {
-                    // The path is recorded before the open is tried, so it is set whether or not
-                    // the open succeeds.
-                    this.mFileSavePath = lOfd.FileName;
                     if (!this.mRtcManager.OpenDataSetFromFile(lOfd.FileName))
                     {
                         MessageBox.Show(this, "An error occurred opening curve set from file.", "Error Opening curve set From File", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
+                        this.mFileSavePath = lOfd.FileName;
                         AddToRecentFileList(lOfd.FileName);
                         this.LoadDataSet();
                         this.Text = mTitleBarText + " - Curve Set File Name: " + System.IO.Path.GetFileName(lOfd.FileName);
@@ -959,13 +957,13 @@ namespace IxtaVio
                 {
                     SaveTuneSetToFile();
                 }
-                mFileSavePath = FilePath;
                 if (!this.mRtcManager.OpenDataSetFromFile(FilePath))
                 {
                     MessageBox.Show(this, "An error occurred opening curve set from file.", "Error Opening curve set From File", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
+                    mFileSavePath = FilePath;
                     AddToRecentFileList(FilePath);
                     this.LoadDataSet();
                     this.Text = mTitleBarText + " - Curve Set File Name: " + System.IO.Path.GetFileName(FilePath);
@@ -1044,15 +1042,13 @@ namespace IxtaVio
                             SaveTuneSetToFile();
                         }
                     }
-                    // As with the other open paths, the save path is set before the open result is
-                    // known.
-                    mFileSavePath = FileName;
                     if (!this.mRtcManager.OpenDataSetFromFile(FileName))
                     {
                         MessageBox.Show(this, "An error occurred opening curve set from file.", "Error Opening  Curve Set From File", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
+                        mFileSavePath = FileName;
                         AddToRecentFileList(FileName);
                         // Unlike the other open routines, this sets the title before LoadDataSet
                         // runs.

@@ -222,14 +222,14 @@ namespace ReactDataManager
         {
             try
             {
-                mSelectedCurveIndex = 0;
-                mDataSet = (RtcDataSet)RtcTools.GetRtcObjectFromFile(FilePath);
-                if (mDataSet != null)
+                RtcDataSet lDataSet = (RtcDataSet)RtcTools.GetRtcObjectFromFile(FilePath);
+                if (lDataSet != null)
                 {
+                    mSelectedCurveIndex = 0;
+                    mDataSet = lDataSet;
                     mHasDataSet = true;
                     return true;
                 }
-                mHasDataSet = false;
                 return false;
             }
             catch (Exception ex)

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -209,6 +210,30 @@ namespace IxtaVio.Tests
 
             Assert.False(overlay.Enabled);
             Assert.Empty(overlay.Points);
+        }
+
+        [Fact]
+        public void CurveSetFileThatFailsToOpenIsNotSavedOver()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mft-" + Guid.NewGuid().ToString("N"));
+            string kept = Path.Combine(dir, "kept.rds"), bad = Path.Combine(dir, "bad.rds");
+            byte[] badBytes = { 0, 1, 2, 3, 4, 5, 6, 7 };
+            Directory.CreateDirectory(dir);
+            File.WriteAllBytes(bad, badBytes);
+            Set("mFileSavePath", kept);
+            try
+            {
+                UpdateServiceTests.Answered(mForm, "OpenTuneSetFromRecentFiles", bad);
+                UpdateServiceTests.Answered(mForm, "SaveTuneSetToFile");
+
+                Assert.Equal(badBytes, File.ReadAllBytes(bad));
+                Assert.Equal(mManager.CurveDataSet.Name, ((RtcDataSet)RtcTools.GetRtcObjectFromFile(kept)).Name);
+            }
+            finally
+            {
+                Call(mForm, "RemoveFromRecentFileList", kept);
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -141,13 +141,17 @@ namespace IxtaVio.Tests
             string corrupt = Path.Combine(mDir, "bad.rds");
             File.WriteAllBytes(corrupt, new byte[] { 0, 1, 2, 3, 4, 5, 6, 7 });
             mManager.CreateNewDataSet(1);
+            RtcDataSet set = mManager.CurveDataSet;
+            mManager.SelectedCurveIndex = 2;
             RtcDataTable selected = mManager.SelectedCurveDataTable;
             Assert.False(mManager.OpenDataCurveFromFile(corrupt));
             Assert.Same(selected, mManager.SelectedCurveDataTable);
 
+            // the set that the window still shows stays loaded, with its selected curve
             Assert.False(mManager.OpenDataSetFromFile(corrupt));
-            Assert.False(mManager.DataSetCreated);
-            Assert.Empty(mManager.GetCurveNamesInDataSet);
+            Assert.True(mManager.DataSetCreated);
+            Assert.Same(set, mManager.CurveDataSet);
+            Assert.Same(selected, mManager.SelectedCurveDataTable);
             Assert.False(mManager.OpenDataSetFromFile(Path.Combine(mDir, "missing.rds")));
         }
 

@@ -62,9 +62,14 @@ namespace IxtaVio.Tests
             return typeof(frmRtmsMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, args);
         }
 
+        private object Answered(string name, params object[] args)
+        {
+            return Answered(mForm, name, args);
+        }
+
         // Runs a job of the window, answering each dialog that it waits on with the dialog's default button, as a
         // user who presses Enter
-        private object Answered(string name, params object[] args)
+        internal static object Answered(frmRtmsMain form, string name, params object[] args)
         {
             using (var timer = new Timer { Interval = 250 })
             {
@@ -74,7 +79,7 @@ namespace IxtaVio.Tests
                         dialog.AcceptButton.PerformClick();
                 };
                 timer.Start();
-                return Call(name, args);
+                return typeof(frmRtmsMain).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
             }
         }
 
